@@ -307,6 +307,43 @@ namespace IXVEVAN.Comm
 
         }
         /// <summary>
+        /// 按应答回显的功能码、寄存器地址和数量找出处理方法和应答长度；
+        /// 温度单位应答为 [地址][03][02][值][CRC]，其余为实时数据
+        /// </summary>
+        protected Action<List<byte>> GetResponseHandler(List<byte> data, out int length)
+        {
+            length = data[2] + 5;
+            if (data[1] == InstructionSet.WriteByte)
+            {
+                length = InstructionSet.CommPackageLength;
+                return ReceivedSetResponse;
+            }
+            switch (BitConverter.ToString(data.Skip(2).Take(4).ToArray()))
+            {
+                case "C0-00-00-04":
+                    length = InstructionSet.DateTimePackageLength;
+                    return RequestTimeResponseHandler;
+                case "C0-20-00-01":
+                    length = InstructionSet.DeviceTypePackageLength;
+                    return RequestDeviceTypeResponseHandler;
+                case "C0-10-00-01":
+                    length = InstructionSet.DeviceStatePackageLength;
+                    return RequestDeviceStateResponseHandler;
+                case "01-01-00-02":
+                    length = InstructionSet.DeviceLimitsPackageLength;
+                    return RequestLimitsResponseHandler;
+                case "80-10-00-06":
+                    length = InstructionSet.ElecParamsPackageLength;
+                    return RequestElecParamsResponseHandler;
+                case "EE-EE-EE-EE":
+                    length = InstructionSet.ConnectTestPackageLength;
+                    return RequestConnectTestResponseHandler;
+            }
+            if (data[2] == 0x02) return RequestDeviceUnitResponseHandler;
+            return RequestCurrentDataResponseHandler;
+        }
+
+        /// <summary>
         /// 处理消息头，去除信息头中的00
         /// CMD指令有一/两位，后边的数据只有一位的，需要添08 加到前头。
         /// </summary>

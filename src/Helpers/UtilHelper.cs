@@ -354,10 +354,10 @@ namespace IXVEVAN.Helpers
         }
 
         /// <summary>
-        /// Removes b from both ends, always from the front before the back. Works on a copy, so the
-        /// source is untouched.
+        /// Removes b (by default the zero padding) from both ends, always from the front before the
+        /// back. Works on a copy, so the source is untouched.
         /// </summary>
-        public static IEnumerable<byte> TrimBytes(IEnumerable<byte> bs, byte b)
+        public static IEnumerable<byte> TrimBytes(IEnumerable<byte> bs, byte b = 0x00)
         {
             var src = bs.ToList();
             while (src.Any())
@@ -639,7 +639,7 @@ namespace IXVEVAN.Helpers
             // The unit token is either "-n" with a numeric code or a literal "°C"/"°F". Any other
             // text leaves the unit as °C.
             s = s.Substring(s.Length - 2);
-            int unitType = (int)TemperatureUnit.C;
+            int unitType = (int)Enums.UnitTypes.C;
             if (s.StartsWith("-"))
             {
                 s = s.Substring(1);
@@ -649,11 +649,11 @@ namespace IXVEVAN.Helpers
             {
                 if (s == "°C")
                 {
-                    unitType = (int)TemperatureUnit.C;
+                    unitType = (int)Enums.UnitTypes.C;
                 }
                 else if (s == "°F")
                 {
-                    unitType = (int)TemperatureUnit.F;
+                    unitType = (int)Enums.UnitTypes.F;
                 }
             }
             var model = new CurrentDataModel()
@@ -707,11 +707,11 @@ namespace IXVEVAN.Helpers
                                 // Converts the file's unit to the device's current unit. For
                                 // example 25 °C becomes 77 °F, and 212 °F becomes 100 °C. Marker
                                 // values are never converted.
-                                if (model.UnitType == (int)TemperatureUnit.C && device.Unit == (int)TemperatureUnit.F)
+                                if (model.UnitType == (int)Enums.UnitTypes.C && device.Unit == (int)Enums.UnitTypes.F)
                                 {
                                     val = val * 1.8m + 32;
                                 }
-                                else if (model.UnitType == (int)TemperatureUnit.F && device.Unit == (int)TemperatureUnit.C)
+                                else if (model.UnitType == (int)Enums.UnitTypes.F && device.Unit == (int)Enums.UnitTypes.C)
                                 {
                                     val = (val - 32) / 1.8m;
                                 }

@@ -1,3 +1,4 @@
+using C1.Chart;
 using C1.WPF.Chart;
 using IXVEVAN.Configs;
 using IXVEVAN.Enums;
