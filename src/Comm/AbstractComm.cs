@@ -153,9 +153,7 @@ namespace IXVEVAN.Comm
         /// </summary>
         public void SetDateTime(DateTime dt)
         {
-            // Request methods only send; replies come back later through the events. The base
-            // AnalyseResponse routes every frame to the current-data handler, so the other events
-            // fire only from a subclass that calls their handlers.
+            // Request methods only send; replies come back later through the events.
             var req = Command.SetDateTimeBytes(dt);
             //发送指令
             Send(req);
@@ -285,17 +283,15 @@ namespace IXVEVAN.Comm
                 TrimReadBuffer(data);
                 //取出返回数据的长度
 
-                var temp = data.Skip(2).Take(1).ToList()[0];
+                int length;
+                var handler = GetResponseHandler(data, out length);
 
-                // After trimming, the third byte is the payload length, and a frame is that length
-                // plus 5. A length byte of 10 takes 15 bytes; any bytes past the frame in this
-                // chunk are dropped.
+                // Any bytes past the frame in this chunk are dropped.
                 var list = new List<byte>();
                 // A chunk shorter than 3 bytes, or shorter than the computed length, throws and is
                 // dropped in the catch below.
-                list.AddRange(GetBytes(data, temp + 5));
-                //仅处理查看当前显示数据
-                RequestCurrentDataResponseHandler(list);
+                list.AddRange(GetBytes(data, length));
+                handler(list);
 
             }
             catch (Exception ex)

@@ -124,7 +124,7 @@ namespace IXVEVAN.Comm
             b.Add(0x10);
             b.AddRange(UtilHelper.UInt16ToBytes(0x0258));
             b.AddRange(UtilHelper.UInt16ToBytes(0x0001));
-            // This frame has no byte-count field before the data, unlike the other write frames.
+            b.Add(0x02);
             var unitTypeBytes = BitConverter.GetBytes(unitType);
             if (BitConverter.IsLittleEndian) unitTypeBytes = unitTypeBytes.Reverse().ToArray();
             b.AddRange(unitTypeBytes);
@@ -406,9 +406,8 @@ namespace IXVEVAN.Comm
                 _current = InstructionSet.Invalid_Decimal;
 
             var powerBytes = bs.Skip(11).Take(4).ToArray();
-            // Unlike the other fields, power is decoded with the host's native byte order. It is
-            // not reversed the way BytesToUInt16 or the code above handle values.
-            var power = BitConverter.ToInt32(powerBytes, 0) / TenM;
+            // Power is 4 bytes big-endian, like the other fields.
+            var power = BitConverter.ToInt32(BitConverter.IsLittleEndian ? powerBytes.Reverse().ToArray() : powerBytes, 0) / TenM;
             if (UtilHelper.IsInvalidBytes(powerBytes))
                 power = InstructionSet.Invalid_Decimal;
 

@@ -60,9 +60,6 @@ namespace IXVEVAN.Events
 	/// </summary>
 	public class RequestCurrentDataEventArgs : RoutedEventArgs
 	{
-		/// <summary>
-		/// This is the only result that the base AbstractComm.AnalyseResponse raises.
-		/// </summary>
 		public CurrentDataModel CurrentData{get;set;}
 	}
 

@@ -21,9 +21,9 @@ namespace IXVEVAN.Helpers
         public static bool bDeviceUnit = false;
 
         /// <summary>
-        /// The configured comm type chooses the link. Type 1 is serial, but if the saved port name
-        /// is empty or not among the current port names, USB is used instead. Any other type
-        /// throws.
+        /// The configured comm type chooses the link. Type 1 is USB. Type 2 is serial, but if the
+        /// saved port name is empty or not among the current port names, USB is used instead. Any
+        /// other type throws.
         /// </summary>
         public static IComm Device
         {
@@ -32,7 +32,7 @@ namespace IXVEVAN.Helpers
                 var val = UserConfigHelper<UserConfig>.Instance.Comm.CommType;
                 switch (val)
                 {
-                    case 1:
+                    case 2:
                         var commList = GetCommList();
                         var commCom = UserConfigHelper<UserConfig>.Instance.Comm.Com;
                         if (string.IsNullOrEmpty(commCom) || !commList.Contains(commCom))
@@ -40,7 +40,7 @@ namespace IXVEVAN.Helpers
                             return CommFactory<USB>.Instance;
                         }
                         return CommFactory<SPort>.Instance;
-                    case 2:
+                    case 1:
                         return CommFactory<USB>.Instance;
                     default:
                         throw new CustomException(MultiLang.MultiLangGloble.GetString("Exception_Message_InvalidCommType"));
@@ -63,7 +63,7 @@ namespace IXVEVAN.Helpers
             var val = UserConfigHelper<UserConfig>.Instance.Comm.CommType;
             switch (val)
             {
-                case 1:
+                case 2:
                     var commList = GetCommList();
                     var commCom = UserConfigHelper<UserConfig>.Instance.Comm.Com;
                     if (string.IsNullOrEmpty(commCom) || !commList.Contains(commCom))
@@ -75,7 +75,7 @@ namespace IXVEVAN.Helpers
                         CommFactory<SPort>.DestroyComm();
                     }
                     break;
-                case 2:
+                case 1:
                     CommFactory<USB>.DestroyComm();
                     break;
                 default:
@@ -119,21 +119,22 @@ namespace IXVEVAN.Helpers
         }
 
         /// <summary>
-        /// Binary date layout: two year bytes, then month, day, hour, minute and second as plain
-        /// binary values, not BCD.
+        /// Binary date layout of 8 bytes: two year bytes big-endian, then month, day, hour, minute
+        /// and second as plain binary values, not BCD, and a zero pad byte.
         /// </summary>
         public static List<byte> GetDateBytes(DateTime dt)
         {
             var list = new List<byte>();
             var bytesY = BitConverter.GetBytes((UInt16)dt.Year);
             if (BitConverter.IsLittleEndian)
-                bytesY.Reverse();
+                bytesY = bytesY.Reverse().ToArray();
             list.AddRange(bytesY);
             list.Add((byte) dt.Month);
             list.Add((byte) dt.Day);
             list.Add((byte) dt.Hour);
             list.Add((byte) dt.Minute);
             list.Add((byte) dt.Second);
+            list.Add(0x00);
             return list;
         }
 
