@@ -37,7 +37,6 @@ namespace C1.Chart
     public enum ImageFormat
     {
         Png,
-        Jpeg,
         Svg
     }
 
