@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Text;
 using IXVEVAN.Enums;
 using IXVEVAN.Exceptions;
@@ -10,6 +11,9 @@ using IXVEVAN.Helpers;
 using IXVEVAN.Models.CommModels;
 using IXVEVAN.MultiLang;
 using IXVEVAN.Properties;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace IXVEVAN.Tests
@@ -46,6 +50,42 @@ namespace IXVEVAN.Tests
 
                 Assert.Equal(new[] { "Number", "Value" }, read.Columns.Cast<DataColumn>().Select(x => x.ColumnName));
                 Assert.Equal(new[] { "1", "25.10", "2", "-3.50" }, read.Rows.Cast<DataRow>().SelectMany(x => x.ItemArray).Cast<string>());
+            }
+            // .xlsx 只写入已用的字节：文件以 zip 的目录结束记录收尾
+            var xlsx = File.ReadAllBytes(Path.Combine(_dir, "book.xlsx"));
+            Assert.Equal(new byte[] { 0x50, 0x4B, 0x05, 0x06 }, xlsx.Skip(xlsx.Length - 22).Take(4));
+        }
+
+        [Fact]
+        public void ReadExcel_SkipsEmptySheetAndBlankRows_KeepsGappedColumnsAndFormulaValues()
+        {
+            foreach (var ext in new[] { ".xls", ".xlsx" })
+            {
+                IWorkbook workbook = ext == ".xls" ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
+                workbook.CreateSheet("Empty");
+                var sheet = workbook.CreateSheet("Data");
+                var header = sheet.CreateRow(0);
+                header.CreateCell(0).SetCellValue("Number");
+                header.CreateCell(2).SetCellValue(5);
+                foreach (var r in new[] { 1, 3 })
+                {
+                    var row = sheet.CreateRow(r);
+                    row.CreateCell(0).SetCellValue(r);
+                    row.CreateCell(2).SetCellFormula("A" + (r + 1) + "*2");
+                }
+                workbook.GetCreationHelper().CreateFormulaEvaluator().EvaluateAll();
+                var file = Path.Combine(_dir, "sheet" + ext);
+                using (var stream = File.Create(file))
+                {
+                    workbook.Write(stream);
+                }
+
+                var read = ExcelHelper.ReadExcel(file, true);
+
+                Assert.Single(read.Tables);
+                var table = read.Tables[0];
+                Assert.Equal(new[] { "Number", "Column1", "5" }, table.Columns.Cast<DataColumn>().Select(x => x.ColumnName));
+                Assert.Equal(new[] { "1", "", "2", "3", "", "6" }, table.Rows.Cast<DataRow>().SelectMany(x => x.ItemArray).Cast<string>());
             }
         }
 
@@ -88,6 +128,15 @@ namespace IXVEVAN.Tests
                 Assert.Equal(new object[] { 7, model.DateTime, (short)3, "003", false, 25.1m },
                     new object[] { read.Number, read.DateTime, read.ChannelId, read.ChannelName, read.IsSelected, read.Value });
             }
+            // 二进制文件中不属于本程序的类型不被读取
+            SerializerHelper.BinarySerialize(file, new ForeignModel { Text = "x" });
+            Assert.Throws<SerializationException>(() => SerializerHelper.BinaryDeserialize<object>(file));
+        }
+
+        [Serializable]
+        public class ForeignModel
+        {
+            public string Text;
         }
 
         #endregion
@@ -102,6 +151,18 @@ namespace IXVEVAN.Tests
             Assert.Equal(new[] { 0, 30, 50, 100, 200, 300, 500, 800, 1000, 1400, -200, -100, -60, -30 }, items.Select(x => x.Value));
             Assert.All(items, x => Assert.Equal(x.Value.ToString(), x.Text));
             Assert.All(items, x => Assert.Equal(x.Value.ToString(), x.ResourceValue));
+        }
+
+        public enum ByteBasedTypes : byte
+        {
+            First = 1,
+            Second = 200
+        }
+
+        [Fact]
+        public void GetEnums_AcceptsEnumsNotBasedOnInt()
+        {
+            Assert.Equal(new[] { 1, 200 }, EnumHelper.GetEnums(typeof(ByteBasedTypes)).Select(x => x.Value));
         }
 
         [Fact]

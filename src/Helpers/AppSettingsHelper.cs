@@ -63,9 +63,9 @@ namespace IXVEVAN.Helpers
             {
                 UpdateAppSettings("IsConnectDeviceOnce", b.ToString().ToLower());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                Log4NetHelper.Error("AppSettingsHelper.SetIsConnectDeviceOnce", ex);
             }
         }
 

@@ -84,7 +84,7 @@ namespace IXVEVAN.Helpers
             List<EnumModel> lst = new List<EnumModel>();
             foreach (var i in e)
             {
-                int val = (int)i;
+                int val = Convert.ToInt32(i);
                 string desc = GetEnumDescriptionByValue(val, enumType);
                 string resx = GetEnumResourceKeyByValue(val, enumType);
                 EnumModel model = new EnumModel()

@@ -52,8 +52,9 @@ namespace IXVEVAN.Helpers
                 throw new Exception(Properties.Resources.ExcelHelper_NotExcel97);
 
 
-            FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            HSSFWorkbook workbook = new HSSFWorkbook(fileStream);
+            HSSFWorkbook workbook;
+            using (FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                workbook = new HSSFWorkbook(fileStream);
             if (workbook == null)
                 throw new CustomException(Properties.Resources.ExcelHelper_FileIsNotExist);
 
@@ -63,15 +64,17 @@ namespace IXVEVAN.Helpers
             for (int i = 0; i < sheetCount; i++)
             {
                 ISheet sheet = workbook.GetSheetAt(i);
-                int rowCount = sheet.PhysicalNumberOfRows;  //行数量
+                int rowCount = sheet.LastRowNum + 1;  //行数量
                 IRow row = sheet.GetRow(0);
-                int columnCount = row.PhysicalNumberOfCells;   //列数量
+                if (row == null) continue;
+                int columnCount = row.LastCellNum;   //列数量
                 DataTable dt = InitDataTableColumnsWithRow(row, isFirstRowHeader);    //初始化DataTable的列后返回
 
                 int startRow = isFirstRowHeader ? 1 : 0;
                 for (int j = startRow; j < rowCount; j++)
                 {
                     row = sheet.GetRow(j);
+                    if (row == null) continue;
                     DataRow dr = dt.NewRow();
                     //add row value
                     for (int k = 0; k < columnCount; k++)
@@ -103,8 +106,9 @@ namespace IXVEVAN.Helpers
             if (ext != ".xlsx")
                 throw new Exception(Properties.Resources.ExcelHelper_NotExcel2007);
 
-            FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            XSSFWorkbook workbook = new XSSFWorkbook(fileStream);
+            XSSFWorkbook workbook;
+            using (FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                workbook = new XSSFWorkbook(fileStream);
             if (workbook == null)
                 throw new CustomException(Properties.Resources.ExcelHelper_FileIsNotExist);
 
@@ -116,17 +120,18 @@ namespace IXVEVAN.Helpers
                 ISheet sheet = workbook.GetSheetAt(i);
                 if (sheet == null) continue;
 
-                int rowCount = sheet.PhysicalNumberOfRows;  //行数量
+                int rowCount = sheet.LastRowNum + 1;  //行数量
                 IRow row = sheet.GetRow(0);
                 if (row == null) continue;
 
-                int columnCount = row.PhysicalNumberOfCells;   //列数量
+                int columnCount = row.LastCellNum;   //列数量
                 DataTable dt = InitDataTableColumnsWithRow(row, isFirstRowHeader);    //初始化DataTable的列后返回
 
                 int startRow = isFirstRowHeader ? 1 : 0;  //首行列头还是内容
                 for (int j = startRow; j < rowCount; j++)
                 {
                     row = sheet.GetRow(j);
+                    if (row == null) continue;
                     DataRow dr = dt.NewRow();
                     //add row value
                     for (int k = 0; k < columnCount; k++)
@@ -156,7 +161,7 @@ namespace IXVEVAN.Helpers
             short count = row.LastCellNum; //列数量
             for (int i = 0; i < count; i++)
             {
-                string columnName = isHeaderRow ? row.GetCell(i).StringCellValue : "Column" + i;
+                string columnName = isHeaderRow ? GetCellValue(row.GetCell(i)) : "Column" + i;
                 dt.Columns.Add(columnName);
             }
             return dt;
@@ -174,7 +179,8 @@ namespace IXVEVAN.Helpers
 
             string str = "";
 
-            switch (cell.CellType)
+            // 公式单元格按其计算结果的类型读取
+            switch (cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType)
             {
                 case CellType.String:  //STRING
                     str = cell.StringCellValue;
@@ -217,6 +223,7 @@ namespace IXVEVAN.Helpers
         /// <param name="isAddHeader">是否添加列头</param>
         public static void DataSetToExcel(string path, DataSet ds, string ext = ".xls", bool isAddHeader = true)
         {
+            ext = ext.ToLower();
             if (ext != ".xls" && ext != ".xlsx")
                 throw new CustomException(Properties.Resources.ExcelHelper_InvalidExt);
 
@@ -224,7 +231,6 @@ namespace IXVEVAN.Helpers
             if (!directoryInfo.Exists)
                 directoryInfo.Create();
 
-            ext = ext.ToLower();
             if (ext == ".xls")
                 DataSetToXls(path, ds, isAddHeader);
             else
@@ -241,7 +247,7 @@ namespace IXVEVAN.Helpers
         public static void DataTableToExcel(string path, DataTable dt, string ext = ".xls", bool isAddHeader = true)
         {
             DataSet ds = new DataSet();
-            ds.Tables.Add(dt);
+            ds.Tables.Add(dt.DataSet == null ? dt : dt.Copy());
             DataSetToExcel(path, ds, ext, isAddHeader);
         }
 
@@ -255,6 +261,7 @@ namespace IXVEVAN.Helpers
         /// <param name="isAddHeader">是否添加列头</param>
         public static void DataSetToExcel(string path, string filename, DataSet ds, string ext = ".xls", bool isAddHeader = true)
         {
+            ext = ext.ToLower();
             if (ext != ".xls" && ext != ".xlsx")
                 throw new CustomException(Properties.Resources.ExcelHelper_InvalidExt);
 
@@ -262,7 +269,6 @@ namespace IXVEVAN.Helpers
             if (!directoryInfo.Exists)
                 directoryInfo.Create();
 
-            ext = ext.ToLower();
             if (ext == ".xls")
                 DataSetToXls(path, filename, ds, isAddHeader);
             else
@@ -280,7 +286,7 @@ namespace IXVEVAN.Helpers
         public static void DataTableToExcel(string path, string filename, DataTable dt, string ext = ".xls", bool isAddHeader = true)
         {
             DataSet ds = new DataSet();
-            ds.Tables.Add(dt);
+            ds.Tables.Add(dt.DataSet == null ? dt : dt.Copy());
             DataSetToExcel(path, filename, ds, ext, isAddHeader);
         }
 
@@ -360,7 +366,7 @@ namespace IXVEVAN.Helpers
             filename = path + filename;
             MemoryStream MStream = new MemoryStream();
             workbook.Write(MStream);
-            byte[] content = MStream.GetBuffer();
+            byte[] content = MStream.ToArray();
 
             FileStream fileStream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None);
             fileStream.Write(content, 0, content.Length);

@@ -79,7 +79,7 @@ namespace IXVEVAN.Helpers
         /// <param name="image">图标</param>
         public static MessageBoxResult Show(Window owner, string msg, string text, MessageBoxButton buttons, MessageBoxImage image)
         {
-            MessageBoxManager.OK = text;
+            MessageBoxManager.OK = MultiLangGloble.GetString("MessageBox_Button_OK");
             MessageBoxManager.Register();
             MessageBoxResult result = MessageBox.Show(owner, msg, text, buttons, image);
             MessageBoxManager.Unregister();

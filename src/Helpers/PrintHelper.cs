@@ -143,8 +143,8 @@ namespace IXVEVAN.Helpers
         /// <param name="e"></param>
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
         {
-            var metafile = new Metafile(StreamList[m_currentPageIndex]);
-            e.Graphics.DrawImage(metafile, e.PageBounds);
+            using (var metafile = new Metafile(StreamList[m_currentPageIndex]))
+                e.Graphics.DrawImage(metafile, e.PageBounds);
             m_currentPageIndex++;
             e.HasMorePages = m_currentPageIndex < StreamList.Count; //指示是否再多打印至少一页
 
@@ -179,6 +179,8 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public void Print()
         {
+            // 先释放上次打印的报表和流
+            Dispose();
             RefreshReport();
             ReportRender();
             ReportPrint();

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Newtonsoft.Json;
 
@@ -16,10 +18,11 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static void BinarySerialize(string filename, object obj)
         {
-            FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            BinaryFormatter seriallizer = new BinaryFormatter();
-            seriallizer.Serialize(fs, obj);
-            fs.Close();
+            using (FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+            {
+                BinaryFormatter seriallizer = new BinaryFormatter();
+                seriallizer.Serialize(fs, obj);
+            }
         }
 
         /// <summary>
@@ -27,11 +30,12 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static T BinaryDeserialize<T>(string filename)
         {
-            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            BinaryFormatter deserializer = new BinaryFormatter();
-            T obj = (T)deserializer.Deserialize(fs);
-            fs.Close();
-            return obj;
+            using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                BinaryFormatter deserializer = new BinaryFormatter() { Binder = new ConfigTypesBinder() };
+                T obj = (T)deserializer.Deserialize(fs);
+                return obj;
+            }
         }
 
         /// <summary>
@@ -39,10 +43,11 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static void XmlSerialize(string filename, object obj)
         {
-            FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            XmlSerializer ser = new XmlSerializer(obj.GetType());
-            ser.Serialize(fs, obj);
-            fs.Close();
+            using (FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+            {
+                XmlSerializer ser = new XmlSerializer(obj.GetType());
+                ser.Serialize(fs, obj);
+            }
         }
 
         /// <summary>
@@ -50,11 +55,12 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static T XmlDeserialize<T>(string filename)
         {
-            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            XmlSerializer ser = new XmlSerializer(typeof(T));
-            T obj = (T)ser.Deserialize(fs);
-            fs.Close();
-            return obj;
+            using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                XmlSerializer ser = new XmlSerializer(typeof(T));
+                T obj = (T)ser.Deserialize(fs);
+                return obj;
+            }
         }
 
         /// <summary>
@@ -64,11 +70,12 @@ namespace IXVEVAN.Helpers
         {
             string guid = BitConverter.ToInt64(Guid.NewGuid().ToByteArray(), 0).ToString();
             var filename = Helpers.UtilHelper.GetCurrentDirectory() + guid + ".txt";
-            FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            Type t = obj.GetType();
-            XmlSerializer ser = new XmlSerializer(t);
-            ser.Serialize(fs, obj);
-            fs.Close();
+            using (FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+            {
+                Type t = obj.GetType();
+                XmlSerializer ser = new XmlSerializer(t);
+                ser.Serialize(fs, obj);
+            }
 
             string content = File.ReadAllText(filename);
             File.Delete(filename);
@@ -82,7 +89,7 @@ namespace IXVEVAN.Helpers
         {
             string jsonText = JsonConvert.SerializeObject(obj);
            
-            File.WriteAllText(filename, jsonText, System.Text.Encoding.Default);
+            File.WriteAllText(filename, jsonText, System.Text.Encoding.UTF8);
         }
 
         /// <summary>
@@ -92,6 +99,42 @@ namespace IXVEVAN.Helpers
         {
              string jsonText = File.ReadAllText(filename);
              return (T)JsonConvert.DeserializeObject<T>(jsonText);
+        }
+
+        /// <summary>
+        /// 二进制反序列化只接受配置文件中的类型：本程序的类型、基本类型、泛型集合和颜色
+        /// </summary>
+        private class ConfigTypesBinder : SerializationBinder
+        {
+            private static readonly string[] Generics =
+            {
+                "System.Collections.Generic.List`1",
+                "System.Collections.Generic.Dictionary`2",
+                "System.Collections.Generic.KeyValuePair`2",
+                "System.Collections.Generic.GenericEqualityComparer`1"
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException(typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType)
+                    return type.Assembly == typeof(object).Assembly && Generics.Contains(type.GetGenericTypeDefinition().FullName)
+                        && type.GetGenericArguments().All(IsAllowed);
+                if (type.Assembly == typeof(SerializerHelper).Assembly)
+                    return true;
+                if (type.Assembly.GetName().Name == "PresentationCore")
+                    return type.FullName == "System.Windows.Media.Color" || type.FullName.StartsWith("System.Windows.Media.Color+");
+                return type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime);
+            }
         }
     }
 }

@@ -517,6 +517,12 @@ namespace IXVEVAN.Helpers
                 line += lastDt.ToString("HH:mm:ss") + "\t";
                 for (int j = 1; j<=maxChid; j++)
                 {
+                    // 没有读数的通道（如全为标记值而被去掉的通道）留空单元格
+                    if (dic[j].Count <= i)
+                    {
+                        line += "\t";
+                        continue;
+                    }
                     d = dic[j][i];
                     var sd = "";
                     // This value prints as a blank cell only when the device unit setting is 3.
