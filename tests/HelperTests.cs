@@ -222,6 +222,19 @@ namespace IXVEVAN.Tests
         }
 
         [Fact]
+        public void CurrentDataModel_Clone_KeepsDeviceAndUnitTypes()
+        {
+            var model = Readings(20.5m);
+            model.DeviceType = 5;
+            model.UnitType = 3;
+
+            var clone = model.Clone();
+
+            Assert.Equal(new[] { 5, 3 }, new[] { clone.DeviceType, clone.UnitType });
+            Assert.Equal(model.DataList.Select(x => x.Value), clone.DataList.Select(x => x.Value));
+        }
+
+        [Fact]
         public void GetDicChannelDataSm_DropsChannelHolding19999()
         {
             var dic = UtilHelper.GetDicChannelDataSm(Readings(19999m));

@@ -104,9 +104,9 @@ namespace IXVEVAN.Comm
                     {
                         // The 1 ms pause keeps the loop from spinning flat out while idle.
                         Thread.Sleep(1);
-                        // Checked without the lock; GetAResponse takes the lock before touching
-                        // the list.
-                        if (!ReadBuffer.Any())
+                        // Checked without the lock by its count, which never throws while the
+                        // receive thread adds; GetAResponse takes the lock before touching the list.
+                        if (ReadBuffer.Count == 0)
                             continue;
                         // Drains every queued chunk before sleeping again. An empty list from
                         // GetAResponse ends this inner loop.

@@ -296,7 +296,7 @@ namespace IXVEVAN.Comm
         // 解析返回的温度单位数据
         public static DeviceUnitModel AnalyseResponseDeviceUnit(byte[] bs)
         {
-            var t = bs.Aggregate("", (current, item) => current + $" {item:X2}").Substring(1);
+            var t = bs.Aggregate("", (current, item) => current + $" {item:X2}").TrimStart();
             Console.WriteLine("AnalyseResponseDeviceUnit Data:" + t);
             // This reply uses a 3-byte header: value at 3–4, CRC at 5–6. That differs from the
             // 7-byte header the other parsers assume.

@@ -26,6 +26,8 @@ namespace IXVEVAN.Models.CommModels
                 ReceivedBytes = new List<byte>(),
                 Result = this.Result,
                 Message = this.Message,
+                DeviceType = this.DeviceType,
+                UnitType = this.UnitType,
                 DataList = new List<ChannelModel>(),
             };
             if (this.ReceivedBytes != null && this.ReceivedBytes.Any())
