@@ -200,6 +200,7 @@ namespace IXVEVAN
             }
             catch (Exception ex)
             {
+                Log4NetHelper.Error("ExportWindow.YlineGridMax_OnSelectionChanged", ex);
             }
         }
 
@@ -376,7 +377,7 @@ namespace IXVEVAN
             };
 
             var ct = ChartType.Scatter;
-            if (curveConfig.CurveType == 1) ct = ChartType.Bubble;
+            if (curveConfig.CurveType == 1) ct = ChartType.Line;
 
             var sv = SeriesVisibility.Visible;
 
@@ -526,7 +527,6 @@ namespace IXVEVAN
                 CheckBox chk = sender as CheckBox;
                 if (chk == null || chk.Tag == null) return;
                 string cstr = chk.Tag.ToString().ToUpper();
-                var channels = new List<int>(DicChannelsData.Keys);
                 if (cstr.StartsWith("G"))
                 {
                     if (IsOneChecked)
@@ -544,14 +544,12 @@ namespace IXVEVAN
                     // their state. The finally block clears the flag again.
                     IsOneChecked = true;
                     int c = Convert.ToInt32(cstr);
-                    var cIndex = channels.IndexOf(c);
-                    // The position of the channel in the key list plus one is passed, not the tag
-                    // value. This matches the tag only when the keys run 1, 2, 3… in order.
-                    CheckOne(cIndex + 1, false);
+                    CheckOne(c, false);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetHelper.Error("ExportWindow.Chk_Unchecked", ex);
             }
             finally
             {
@@ -566,7 +564,6 @@ namespace IXVEVAN
                 CheckBox chk = sender as CheckBox;
                 if (chk == null || chk.Tag == null) return;
                 string cstr = chk.Tag.ToString().ToUpper();
-                var channels = new List<int>(DicChannelsData.Keys);
                 if (cstr.StartsWith("G"))
                 {
                     if (IsOneChecked)
@@ -579,12 +576,12 @@ namespace IXVEVAN
                 else
                 {
                     int c = Convert.ToInt32(cstr);
-                    var cIndex = channels.IndexOf(c);
-                    CheckOne(cIndex + 1, true);
+                    CheckOne(c, true);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetHelper.Error("ExportWindow.Chk_Checked", ex);
             }
             finally
             {
@@ -600,6 +597,7 @@ namespace IXVEVAN
 
             SeriesVisibility sv = SeriesVisibility.Visible;
             if (!isChecked) sv = SeriesVisibility.Hidden;
+            var channels = new List<int>(DicChannelsData.Keys);
 
             foreach (var checkBox in CheckBoxList)
             {
@@ -609,9 +607,10 @@ namespace IXVEVAN
                 if (x >= minChannelId && x <= maxChannelId)
                 {
                     checkBox.IsChecked = isChecked;
-                    // The series index is channel id minus one. This holds only while the series
-                    // were added in ascending channel order starting at channel 1.
-                    FlexChart.Series[x - 1].Visibility = sv;
+                    // Series are added in the order of the channel keys, so the series index is
+                    // the channel's position among the keys. A channel without data has no series.
+                    var index = channels.IndexOf(x);
+                    if (index >= 0) FlexChart.Series[index].Visibility = sv;
                 }
             }
         }
@@ -657,7 +656,8 @@ namespace IXVEVAN
             SeriesVisibility sv = SeriesVisibility.Visible;
             if (!isChecked) sv = SeriesVisibility.Hidden;
 
-            FlexChart.Series[channelId - 1].Visibility = sv;
+            var seriesIndex = DicChannelsData.Keys.ToList().IndexOf(channelId);
+            if (seriesIndex >= 0) FlexChart.Series[seriesIndex].Visibility = sv;
         }
 
         //加载
@@ -730,12 +730,14 @@ namespace IXVEVAN
                 // The image is written into the stream, and the same stream is read back by
                 // GenerateDocx.
                 FlexChart.SaveImage(stream, ImageFormat.Png, 550, 550);
+                stream.Position = 0;
                 GenerateDocx(fileName, stream);
                 stream.Close();
                 stream.Dispose();
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetHelper.Error("ExportWindow.Save", ex);
                 // If the PNG or Word step fails, the user is offered an SVG export instead. The
                 // format is parsed from the extension of the chosen file name.
                 Microsoft.Win32.SaveFileDialog svgFileDlg = new Microsoft.Win32.SaveFileDialog() { Filter = "SVG|*.svg" };
@@ -743,7 +745,7 @@ namespace IXVEVAN
                 {
                     using (Stream strSvg = svgFileDlg.OpenFile())
                     {
-                        var ext = svgFileDlg.SafeFileName.Split('.')[1];
+                        var ext = Path.GetExtension(svgFileDlg.SafeFileName).TrimStart('.');
                         ImageFormat svg = (ImageFormat)Enum.Parse(typeof(ImageFormat), ext, true);
                         FlexChart.SaveImage(strSvg, svg, 0, 0);
                     }
@@ -788,9 +790,8 @@ namespace IXVEVAN
             {
                 // FileMode.Create overwrites an existing file. The user was asked to confirm this
                 // in Save.
-                FileStream f = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                doc.Write(f);
-                f.Close();
+                using (FileStream f = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                    doc.Write(f);
             }
 
             return doc;
@@ -810,9 +811,8 @@ namespace IXVEVAN
             // The image goes to a temp file. It is deleted when the print helper reports
             // completion.
             var pFileName = Path.Combine(pdirectory, DateTime.Now.ToFileTime().ToString() + ".jpg");
-            FileStream pstream = new FileStream(pFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            FlexChart.SaveImage(pstream, ImageFormat.Png, 700, 700);
-            pstream.Close();
+            using (FileStream pstream = new FileStream(pFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                FlexChart.SaveImage(pstream, ImageFormat.Png, 700, 700);
 
             PrintHelper ph = new PrintHelper() { CurveImage = pFileName, Printer = pd.PrinterSettings.PrinterName };
             ph.OnPrintComplete += Ph_OnPrintComplete;
@@ -863,17 +863,18 @@ namespace IXVEVAN
                     if (dataItem == null) number = DataList.Count - 1;
                     else number = dataItem.Number - 1;
 
-                    // The value is clamped to 1 so that the start index computed below is never
-                    // negative.
-                    if (number < 1) number = 1;
+                    // The value is clamped to 0, so a window already at Number 1 finds nothing to
+                    // prepend.
+                    if (number < 0) number = 0;
 
                     int N0 = number - N;
                     if (N0 < 0) N0 = 0;
 
                     // Scrolling up shows earlier data. Up to 5 records before the first visible
-                    // Number are prepended. The call assumes AllDataList index i holds Number i+1.
+                    // Number, up to and including Number first-1, are prepended. The call assumes
+                    // AllDataList index i holds Number i+1.
                     var items = AllDataList.GetRange(N0, N);
-                    items = items.Where(x => x.Number < number).ToList();
+                    items = items.Where(x => x.Number <= number).ToList();
                     if (!items.Any()) return;
 
                     items.AddRange(DataList.ToList());
@@ -892,12 +893,12 @@ namespace IXVEVAN
                     if (dataItem == null) number = 1;
                     else number = dataItem.Number + 1;
 
-                    // Scrolling down appends the next 5 records after the last visible Number and
-                    // drops 5 from the front, so the window size stays the same.
-                    var items = AllDataList.GetRange(number - 1, N);
+                    // Scrolling down appends up to 5 records after the last visible Number and
+                    // drops as many from the front, so the window size stays the same.
+                    var items = AllDataList.Skip(number - 1).Take(N).ToList();
                     var vms = DataList.ToList();
                     vms.AddRange(items);
-                    vms.RemoveRange(0, N);
+                    vms.RemoveRange(0, items.Count);
 
                     DataList = new ObservableCollection<DeviceDataViewModel>(vms);
                     FlexChart.ItemsSource = DataList;
@@ -924,7 +925,8 @@ namespace IXVEVAN
             // The frame canvas spans both grid columns, while positions are read relative to the
             // chart in the second column. Adding the 120-pixel width of the channel list column
             // turns a chart X into a canvas X. The same offset is applied in MouseMove and
-            // MouseLeftButtonUp, so the start and end points stay in one coordinate space.
+            // MouseLeftButtonUp, so the start and end points stay in one coordinate space, and
+            // PerformZoom takes it off again.
             ptStart.X += 120;
             FlexChart.CaptureMouse();
         }
@@ -959,8 +961,12 @@ namespace IXVEVAN
 
         void PerformZoom(Point ptStart, Point ptLast)
         {
-            var pt1 = FlexChart.PointToData(ptStart);
-            var pt2 = FlexChart.PointToData(ptLast);
+            // A click without a drag spans no area and leaves the axes as they are.
+            if (ptStart.X == ptLast.X || ptStart.Y == ptLast.Y) return;
+            // The points are in canvas coordinates; taking off the 120-pixel channel list column
+            // gives chart coordinates again.
+            var pt1 = FlexChart.PointToData(new Point(ptStart.X - 120, ptStart.Y));
+            var pt2 = FlexChart.PointToData(new Point(ptLast.X - 120, ptLast.Y));
 
             FlexChart.BeginUpdate();
             // Min/Max ordering lets the drag go in any direction.
@@ -1021,8 +1027,9 @@ namespace IXVEVAN
 
         private void Amplify_Click(object sender, RoutedEventArgs e)
         {
-            // The point count halves with integer division: 100, 50, 25, 12, 6, 3, 1, 0.
-            CurvePCount = CurvePCount / 2;
+            // The point count halves with integer division: 100, 50, 25, 12, 6, 3, 1, and stays
+            // at 1.
+            if (CurvePCount > 1) CurvePCount = CurvePCount / 2;
             InitCharts(CurvePCount);
         }
 
