@@ -174,7 +174,7 @@ namespace IXVEVAN.Pages
                 {
                     SeriesName = _curveId.ToString().PadLeft(3, '0'),
                     ItemsSource = DicFlexChart[_curveId],
-                    BindingX = "Number",
+                    BindingX = FlexChart.BindingX ?? "Number",
                     Binding = "Value",
                     ChartType = type,
                     SymbolMarker = SymbolMarker.None,
@@ -336,6 +336,11 @@ namespace IXVEVAN.Pages
                 FlexChart.BindingX = "StrTime";
             else//序号
                 FlexChart.BindingX = "Number";
+            // Each series binds its own X values, so it takes the new binding too.
+            foreach (var item in FlexChart.Series)
+            {
+                item.BindingX = FlexChart.BindingX;
+            }
         }
 
         /// <summary>
@@ -383,19 +388,19 @@ namespace IXVEVAN.Pages
             CurveConfig config = UserConfigHelper<UserConfig>.Instance.Curve;
             int track = config.CurveTrack;
 
-            // Only modes 1 and 2 rebuild. Mode 1 keeps the last 100 points per channel and mode 2
-            // keeps all of them.
+            // Only modes 1 and 2 rebuild. Mode 1 keeps the last 100 plotted points per channel and
+            // mode 2 keeps all of them; readings of 19999 are not plotted, as in UpdateCurve.
             if (track < 1 || track > 2) return;//0滚动 1满页滚动 全部显示
             Dictionary<int, List<ChannelModel>> tempDic = new Dictionary<int, List<ChannelModel>>();
             foreach (var item in DicData)
             {
-                List<ChannelModel> list = item.Value;
-                if (item.Value.Count() > 100 && track == 1)
+                List<ChannelModel> list = item.Value.Where(x => x.Value != 19999).ToList();
+                if (list.Count() > 100 && track == 1)
                 {
-                    int cnt = item.Value.Count();
+                    int cnt = list.Count();
                     // Copied so the trim never shortens the history in DicData. For example, 250
                     // points lose the first 150.
-                    List<ChannelModel> tempList = item.Value.Select(x => x).ToList();
+                    List<ChannelModel> tempList = list.Select(x => x).ToList();
                     tempList.RemoveRange(0, cnt - 100);//原先采集了200 当前为1 除去前100数据
                     list = tempList;
                 }
@@ -420,7 +425,9 @@ namespace IXVEVAN.Pages
         public void Reset()
         {
             HideCurves.Clear();
-            // Only the chart side is rebuilt; DicData and ResponseChannels stay as they were.
+            // Only the chart side is rebuilt and DicData stays as it was. ResponseChannels is
+            // cleared, so a channel's next reading makes its series visible again.
+            ResponseChannels.Clear();
             DicFlexChart.Clear();
             InitCharts();
         }

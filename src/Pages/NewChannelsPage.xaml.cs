@@ -230,7 +230,7 @@ namespace IXVEVAN.Pages
                     Grid.SetColumn(bd, col + 1);
                     Grid.SetRow(bd, r);
 
-                    if (col == 0 && !group.Value.Contains(channel + cntGroup3 * 8))
+                    if (col == 0 && channel + cntGroup3 * 8 > cntChannels)
                     {
                         bd = new Border() { Margin = new Thickness(0), BorderThickness = margin, BorderBrush = new SolidColorBrush(System.Windows.Media.Colors.White) };
                         ChannelsGrid.Children.Add(bd);
@@ -280,7 +280,7 @@ namespace IXVEVAN.Pages
             }
             catch (Exception ex)
             {
-
+                Log4NetHelper.Error("NewChannelsPage.Chk_Unchecked", ex);
             }
             finally
             {
@@ -321,7 +321,7 @@ namespace IXVEVAN.Pages
             }
             catch (Exception ex)
             {
-
+                Log4NetHelper.Error("NewChannelsPage.Chk_Checked", ex);
             }
             finally
             {
@@ -526,6 +526,7 @@ namespace IXVEVAN.Pages
             }
             catch (Exception ex)
             {
+                Log4NetHelper.Error("NewChannelsPage.Clbl_MouseDoubleClick", ex);
             }
         }
 

@@ -38,8 +38,7 @@ namespace IXVEVAN.Pages
             {
                 _data = value;
                 // Data arrives from outside the UI thread. The bound DataList and the chart must
-                // be changed on the dispatcher. Errors are swallowed, so a failing batch is lost
-                // without notice.
+                // be changed on the dispatcher. Errors are logged, and a failing batch is lost.
                 Dispatcher.Invoke(() =>
                 {
                     try
@@ -53,6 +52,7 @@ namespace IXVEVAN.Pages
                     }
                     catch (Exception ex)
                     {
+                        Log4NetHelper.Error("NewCurvePage.CurrentData", ex);
                     }
                 });
             }
@@ -153,21 +153,21 @@ namespace IXVEVAN.Pages
                 // Wheel up prepends older points. AllDataList index i is read as the point whose
                 // Number is i + 1. Example: the window starts at Number 901, so number = 900,
                 // index = 600, and GetRange(600, 300) returns Numbers 601..900. The filter keeps
-                // 601..899, and after the join and the cap the window is 601..1800.
+                // 601..900, and after the join and the cap the window is 601..1800.
                 if (e.Delta > 0)
                 {
                     //获取当前曲线起始的测点编号，且测试曲线必须从0线开始画。
                     DeviceDataViewModel firstPoint = DataList.FirstOrDefault();
                     if (firstPoint == null) number = DataList.Count - 1; else number = firstPoint.Number - 1;
-                    // Clamped to 1 so a window already at the first point yields an empty filtered
+                    // Clamped to 0 so a window already at the first point yields an empty filtered
                     // set and returns without change.
-                    if (number < 1) number = 1;
+                    if (number < 0) number = 0;
                     int index = number - count;//测试时的序号
                     if (index < 0) index = 0;
                     List<DeviceDataViewModel> res = AllDataList.GetRange(index, count);
                     //必须仅取 Number< number，否则会从0开始画1200条导致数据超过1200；
                     //若每次仅取300个加上前面的数据，则时间轴=300，达不到效果，因此必须保持1200个。
-                    res = res.Where(x => x.Number < number).ToList();
+                    res = res.Where(x => x.Number <= number).ToList();
                     if (!res.Any()) return;
                     //记录是0开始的。若是中间开始的，则会造成插入超限
                     res.AddRange(DataList.ToList());

@@ -713,9 +713,9 @@ namespace IXVEVAN.Pages
                 for (int num = 0; num < this.ChannelData.Count(); num++)
                 {
                     var v = GetValue(cId + 1, num);
-                    // "0.00" is treated as no data. Only the first non-zero row of each channel
-                    // enters the statistics, because the loop stops at the first hit.
-                    if (v != "0.00")
+                    // "0.00" is treated as no data, and a blank cell holds no reading. Every other
+                    // row of each channel enters the statistics.
+                    if (v != "0.00" && !string.IsNullOrEmpty(v))
                     {
                         bFlag = true;
                         if (Convert.ToDouble(v) != 1999.9 && Convert.ToDouble(v) > Convert.ToDouble(this.MaxData))
@@ -728,8 +728,6 @@ namespace IXVEVAN.Pages
                                                 Convert.ToDouble(v) / (this.AverageSum + 1)).ToString();
                             this.AverageSum++;
                         }
-
-                        break;
                     }
 
                 }

@@ -108,9 +108,9 @@ namespace IXVEVAN.Pages
             var curveConfig = UserConfigHelper<UserConfig>.Instance.Curve;
 
             ChartType ctype = ChartType.Scatter;
-            // A CurveType of 1 selects the bubble chart type. Any other value keeps the scatter
-            // type.
-            if (curveConfig.CurveType == 1) ctype = ChartType.Bubble;
+            // A CurveType of 1 (straight lines) joins the points with lines. Any other value keeps
+            // the scatter type.
+            if (curveConfig.CurveType == 1) ctype = ChartType.Line;
 
             // x轴
             this.FlexChart.AxisX = new Axis { Min = 0, Max = 100 };
@@ -163,8 +163,7 @@ namespace IXVEVAN.Pages
         }
         private void SetCurve()
         {
-            // Rebuilds the series after Reset has cleared them. The point collections are kept, so
-            // old points show again.
+            // Rebuilds the series after Reset has cleared them and their points.
             if (this.FlexChart.Series.Count < 5 ) this.InitCharts();
             
             // The value 19999 is skipped for each quantity, so a missing parameter leaves a gap
@@ -218,9 +217,13 @@ namespace IXVEVAN.Pages
         /// </summary>
         public void Reset()
         {
-            // Only the series are removed, not the points in DicFlexChart. Calling LanguageChanged
-            // before the next SetCurve would index an empty series list.
+            // The series and the points in DicFlexChart are removed, so numbering starts again at
+            // 1. Calling LanguageChanged before the next SetCurve would index an empty series list.
             this.FlexChart.Series.Clear();
+            foreach (var points in this.DicFlexChart.Values)
+            {
+                points.Clear();
+            }
         }
 
         /// <summary>
