@@ -517,7 +517,8 @@ namespace IXVEVAN.Helpers
                 line += lastDt.ToString("HH:mm:ss") + "\t";
                 for (int j = 1; j<=maxChid; j++)
                 {
-                    // 没有读数的通道（如全为标记值而被去掉的通道）留空单元格
+                    // A channel without a reading in this row, such as one dropped for holding only
+                    // marker values, prints as a blank cell.
                     if (dic[j].Count <= i)
                     {
                         line += "\t";
