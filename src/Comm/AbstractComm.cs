@@ -142,7 +142,6 @@ namespace IXVEVAN.Comm
         /// <param name="e"></param>
         private void _worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            var data = e.Argument as List<byte>;
             var source = GetAResponse();
             if (source != null & source.Any())
                 AnalyseResponse(source);
@@ -271,14 +270,13 @@ namespace IXVEVAN.Comm
         /// <summary>
         /// 处理响应消息
         /// </summary>
-        /// <param name="data1"></param>
-        protected virtual void AnalyseResponse(List<byte> data1)
+        /// <param name="source"></param>
+        protected virtual void AnalyseResponse(List<byte> source)
         {
             try
             {
                 // Work on a copy so the caller's list stays as it was.
-                var data = new List<byte>(); ;
-                data = data1.ToArray().ToList();
+                var data = source.ToList();
                 //去除高位的0
                 TrimReadBuffer(data);
                 //取出返回数据的长度

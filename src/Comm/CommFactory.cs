@@ -39,9 +39,7 @@ namespace IXVEVAN.Comm
             if (_instance == null) _instance = new T();
             else
             {
-                var type = typeof(T);
-                var type2 = _instance.GetType();
-                if (type != type2)
+                if (typeof(T) != _instance.GetType())
                 {
                     // Event handlers are detached only when switching types. A disconnected
                     // instance of the same type is replaced without clearing them.

@@ -24,10 +24,10 @@ namespace IXVEVAN.Comm
             // Write frame: address 0x01, function 0x10, start register, register count, byte
             // count, data, CRC. The byte count 0x08 must equal 2 × the register count 0x0004.
             List<byte> b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x10);
-            b.AddRange(UtilHelper.UInt16ToBytes(0xC000));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0004)); // 一个字 = 2个字节
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.WriteByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DateTimeAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DateTimeLength)); // 一个字 = 2个字节
             b.Add(0x08);
             // The date block must be exactly 8 bytes, or the byte count above no longer matches
             // the payload.
@@ -41,10 +41,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestDateTimeBytes()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0xC000));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0004));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DateTimeAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DateTimeLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -54,10 +54,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestDeviceType()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0xC020));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0001));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceTypeAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceTypeLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -67,10 +67,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestDeviceStateBytes()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0xC010));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0001));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceStateAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceStateLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -80,10 +80,10 @@ namespace IXVEVAN.Comm
         public static List<byte> SetLimitsBytes(short min, short max)
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x10);
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0101));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0002));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.WriteByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceLimitsAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceLimitsLength));
             b.Add(0x04);
             var minBytes = BitConverter.GetBytes(min);
             var maxBytes = BitConverter.GetBytes(max);
@@ -107,10 +107,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestLimitsBytes()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0101));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0002));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceLimitsAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceLimitsLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -120,10 +120,10 @@ namespace IXVEVAN.Comm
         public static List<byte> SetDeviceUnitBytes(short unitType)
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x10);
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0258));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0001));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.WriteByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceUnitAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceUnitLength));
             b.Add(0x02);
             var unitTypeBytes = BitConverter.GetBytes(unitType);
             if (BitConverter.IsLittleEndian) unitTypeBytes = unitTypeBytes.Reverse().ToArray();
@@ -137,10 +137,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestDeviceUnitBytes()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0258));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0001));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceUnitAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceUnitLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -153,10 +153,10 @@ namespace IXVEVAN.Comm
             // The only request that takes the device address from user config. The others are
             // fixed to 0x01.
             b.Add(UserConfigHelper<UserConfig>.Instance.Comm.Adress);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0000));
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.CurrentDataAddress));
             // Asks for 0x40 = 64 registers. The reply parser reads only ChannelCount of them.
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0040));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.DeviceDataLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -166,10 +166,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestConnectTestDataBytes()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
             // Register address and count are both the marker 0xEEEE rather than a real range.
-            b.AddRange(UtilHelper.UInt16ToBytes(0xEEEE));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.ConnectTestAddress));
             b.Add(0xEE);
             b.Add(0xEE);
             var crcBytes = UtilHelper.CRC16(b.ToArray());
@@ -181,10 +181,10 @@ namespace IXVEVAN.Comm
         public static List<byte> RequestElecParamsDataBytes()
         {
             var b = new List<byte>();
-            b.Add(0x01);
-            b.Add(0x03);
-            b.AddRange(UtilHelper.UInt16ToBytes(0x8010));
-            b.AddRange(UtilHelper.UInt16ToBytes(0x0006));
+            b.Add(InstructionSet.StartByte);
+            b.Add(InstructionSet.ReadByte);
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.ElecParamsAddress));
+            b.AddRange(UtilHelper.UInt16ToBytes(InstructionSet.ElecParamsLength));
             var crcBytes = UtilHelper.CRC16(b.ToArray());
             b.AddRange(crcBytes);
             return b;
@@ -194,7 +194,7 @@ namespace IXVEVAN.Comm
         public static ResponseModel Analyse(byte[] bs)
         {
             // Checks only the minimum length. No CRC is verified here.
-            if (bs.Length < 8) throw new CustomException(
+            if (bs.Length < InstructionSet.CommPackageLength) throw new CustomException(
                 MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var r = new ResponseModel()
             {
@@ -208,7 +208,7 @@ namespace IXVEVAN.Comm
         {
             // Reply layout: 7 header bytes, 8 date bytes, 2 CRC bytes = 17. The CRC covers bytes
             // 0–14.
-            if (bs.Length < 17) throw new CustomException(
+            if (bs.Length < InstructionSet.DateTimePackageLength) throw new CustomException(
                     MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var r = new DateTimeModel { ReceivedBytes = bs.ToList() };
             var gotCrcBytes = bs.Skip(15).Take(2).ToArray();
@@ -218,8 +218,8 @@ namespace IXVEVAN.Comm
             // The year is big-endian at offsets 7–8. Month through second are single bytes at
             // 9–13; byte 14 is not used.
             var year = BitConverter.ToInt16(yearBytes.ToArray(), 0);
-            var momthBytes = bs.Skip(9).Take(1).ToList();
-            var month = GetInt(momthBytes[0]);
+            var monthBytes = bs.Skip(9).Take(1).ToList();
+            var month = GetInt(monthBytes[0]);
             var dayBytes = bs.Skip(10).Take(1).ToList();
             var day = GetInt(dayBytes[0]);
             var hourBytes = bs.Skip(11).Take(1).ToList();
@@ -237,7 +237,7 @@ namespace IXVEVAN.Comm
         // 解析返回的设备类型数据
         public static DeviceTypeModel AnalyseResponseDeviceType(byte[] bs)
         {
-            if (bs.Length < 11)
+            if (bs.Length < InstructionSet.DeviceTypePackageLength)
                 throw new CustomException(
                     MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var r = new DeviceTypeModel
@@ -256,7 +256,7 @@ namespace IXVEVAN.Comm
         // 解析返回的设备状态数据
         public static DeviceStateModel AnalyseResponseDeviceState(byte[] bs)
         {
-            if (bs.Length < 11)
+            if (bs.Length < InstructionSet.DeviceStatePackageLength)
                 throw new CustomException(
                     MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var r = new DeviceStateModel()
@@ -274,7 +274,7 @@ namespace IXVEVAN.Comm
         // 解析返回的设备最大最小值数据
         public static DeviceLimitsModel AnalyseResponseDeviceLimits(byte[] bs)
         {
-            if (bs.Length < 13)
+            if (bs.Length < InstructionSet.DeviceLimitsPackageLength)
                 throw new CustomException(
                     MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var r = new DeviceLimitsModel()
@@ -296,8 +296,8 @@ namespace IXVEVAN.Comm
         // 解析返回的温度单位数据
         public static DeviceUnitModel AnalyseResponseDeviceUnit(byte[] bs)
         {
-            var t = bs.Aggregate("", (current, item) => current + $" {item:X2}").TrimStart();
-            Console.WriteLine("AnalyseResponseDeviceUnit Data:" + t);
+            var hex = bs.Aggregate("", (current, item) => current + $" {item:X2}").TrimStart();
+            Console.WriteLine("AnalyseResponseDeviceUnit Data:" + hex);
             // This reply uses a 3-byte header: value at 3–4, CRC at 5–6. That differs from the
             // 7-byte header the other parsers assume.
             if (bs.Length < 7)
@@ -356,7 +356,7 @@ namespace IXVEVAN.Comm
         // 解析连接测试数据
         public static DeviceConnectTestModel AnalyseReponseConnectTest(byte[] bs)
         {
-            if (bs.Length < 20)
+            if (bs.Length < InstructionSet.ConnectTestPackageLength)
                 throw new CustomException(
                     MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var gotCrcBytes = bs.Skip(18).Take(2).ToArray();
@@ -381,52 +381,52 @@ namespace IXVEVAN.Comm
         // 电参数解析
         public static ElecParamsModel AnalyseResponseElecParams(byte[] bs)
         {
-            if (bs.Length < 21)
+            if (bs.Length < InstructionSet.ElecParamsPackageLength)
                 throw new CustomException(
                     MultiLangGloble.GetString("Exception_Message_IllegalLength"));
             var gotCrcBytes = bs.Skip(19).Take(2).ToArray();
             CheckCrc(bs.Take(19).ToArray(), gotCrcBytes);
-            // Despite the name, this divisor is 100. Voltage 0x5A3C = 23100 becomes 231.00.
-            var TenM = 100m;
-            var THousandM = 1000m;
+            // Voltage 0x5A3C = 23100 becomes 231.00.
+            var HundredM = 100m;
+            var ThousandM = 1000m;
             var r = new ElecParamsModel()
             {
                 ReceivedBytes = bs.ToList()
             };
             var voltBytes = bs.Skip(7).Take(2).ToArray();
-            var volt = UtilHelper.BytesToUInt16(voltBytes) / TenM;
+            var volt = UtilHelper.BytesToUInt16(voltBytes) / HundredM;
             // When the bytes carry the invalid marker, the scaled value is replaced by the
             // sentinel 19999.
             if (UtilHelper.IsInvalidBytes(voltBytes))
                 volt = InstructionSet.Invalid_Decimal;
 
             var currentBytes = bs.Skip(9).Take(2).ToArray();
-            var _current = UtilHelper.BytesToUInt16(currentBytes) / TenM;
+            var current = UtilHelper.BytesToUInt16(currentBytes) / HundredM;
             if (UtilHelper.IsInvalidBytes(currentBytes))
-                _current = InstructionSet.Invalid_Decimal;
+                current = InstructionSet.Invalid_Decimal;
 
             var powerBytes = bs.Skip(11).Take(4).ToArray();
             // Power is 4 bytes big-endian, like the other fields.
-            var power = BitConverter.ToInt32(BitConverter.IsLittleEndian ? powerBytes.Reverse().ToArray() : powerBytes, 0) / TenM;
+            var power = BitConverter.ToInt32(BitConverter.IsLittleEndian ? powerBytes.Reverse().ToArray() : powerBytes, 0) / HundredM;
             if (UtilHelper.IsInvalidBytes(powerBytes))
                 power = InstructionSet.Invalid_Decimal;
 
             var frequencyBytes = bs.Skip(15).Take(2).ToArray();
-            var frequency = UtilHelper.BytesToUInt16(frequencyBytes) / TenM;
+            var frequency = UtilHelper.BytesToUInt16(frequencyBytes) / HundredM;
             if (UtilHelper.IsInvalidBytes(frequencyBytes))
                 frequency = InstructionSet.Invalid_Decimal;
 
-            var powerfactorByts = bs.Skip(17).Take(2).ToArray();
+            var powerFactorBytes = bs.Skip(17).Take(2).ToArray();
             // Power factor is in thousandths: 950 becomes 0.950.
-            var poverfactor = UtilHelper.BytesToUInt16(powerfactorByts) / THousandM;
-            if (UtilHelper.IsInvalidBytes(powerfactorByts))
-                poverfactor = InstructionSet.Invalid_Decimal;
+            var powerFactor = UtilHelper.BytesToUInt16(powerFactorBytes) / ThousandM;
+            if (UtilHelper.IsInvalidBytes(powerFactorBytes))
+                powerFactor = InstructionSet.Invalid_Decimal;
 
             r.Volt = volt;
-            r.Current = _current;
+            r.Current = current;
             r.Power = power;
             r.Frequency = frequency;
-            r.PowerFactor = poverfactor;
+            r.PowerFactor = powerFactor;
             return r;
         }
 
@@ -442,8 +442,7 @@ namespace IXVEVAN.Comm
             var bytes = new List<byte> { b };
             bytes.Insert(0, 0x00);
             if (BitConverter.IsLittleEndian) bytes.Reverse();
-            var x = BitConverter.ToInt16(bytes.ToArray(), 0);
-            return x;
+            return BitConverter.ToInt16(bytes.ToArray(), 0);
         }
 
         /// <summary>

@@ -1,8 +1,7 @@
 namespace IXVEVAN.Comm
 {
     /// <summary>
-    /// Protocol constants. Command currently writes the same values as literals, so changing a
-    /// constant here does not change the frames it builds.
+    /// 通讯协议常量：Command 按这些常量组帧并检查应答长度
     /// </summary>
     public static class InstructionSet
     {

@@ -104,12 +104,7 @@ namespace IXVEVAN.Comm
             SendTimes += 1;
             Console.WriteLine("发送次数：" + SendTimes);
 
-            List<byte> l = new List<byte>();
-            foreach (var item in bytes)
-            {
-                l.Add(item);
-            }
-            CommandMessage cmd = new CommandMessage(0, l.ToArray());
+            CommandMessage cmd = new CommandMessage(0, bytes.ToArray());
             // Builds a hex dump such as " 0A FF" and drops the leading space; an empty message
             // would make Substring(1) throw.
             String content = cmd.MessageData.Aggregate("", (current, item) => current + " " + item.ToString("X2")).Substring(1);
