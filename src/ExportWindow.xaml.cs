@@ -996,7 +996,7 @@ namespace IXVEVAN
 
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
-            CurvePCount = 100;
+            CurvePCount = CurvePointCount;
             InitCharts(CurvePCount);
 
             FlexChart.BeginUpdate();

@@ -391,7 +391,7 @@ namespace IXVEVAN.Helpers
         {
             foreach (var b in bs)
             {
-                if (b != 0xFF) return false;
+                if (b != InstructionSet.InvalidByte) return false;
             }
             return true;
         }
@@ -579,7 +579,7 @@ namespace IXVEVAN.Helpers
             for (int i = 1; i <= chid; i++)
             {
                 var list = model.DataList.Where(x => x.ChannelId == i).ToList();
-                var temp = list.Where(x => x.Value == 19999).ToList();
+                var temp = list.Where(x => x.Value == InstructionSet.Invalid_Decimal).ToList();
                 if (list.Count > 0 && temp.Count == 0)
                 { 
                     ls.Add(i, list);
@@ -705,7 +705,7 @@ namespace IXVEVAN.Helpers
                     foreach (var s in ss)
                     {
                         // Blank or non-numeric cells keep 19999 as the "no reading" marker.
-                        var val = 19999m;
+                        var val = InstructionSet.Invalid_Decimal;
                         if (s.ToUpper() != "")
                         {
                             var tempVal = 0m;
@@ -748,7 +748,7 @@ namespace IXVEVAN.Helpers
                 var channelDatas = ls.Where(x => x.ChannelId == i).ToList();
                 // A channel whose every reading is the marker is dropped entirely. That can leave
                 // gaps in the channel ids.
-                if (channelDatas.All(x => x.Value == 19999))
+                if (channelDatas.All(x => x.Value == InstructionSet.Invalid_Decimal))
                     ls = ls.Where(x => x.ChannelId != i).ToList();
             }
             return ls;
@@ -1210,7 +1210,7 @@ namespace IXVEVAN.Helpers
             // F2 rounds to two places, so 12.345 shows as "12.35". Values of 19999 or more, the
             // "no reading" marker, show as a blank cell.
             var s = val.ToString("F2");
-            if (val >= 19999) s = "";
+            if (val >= InstructionSet.Invalid_Decimal) s = "";
             // Channels outside 1..128 are ignored.
             switch (channelId)
             {

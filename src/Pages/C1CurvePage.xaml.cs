@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using Color = System.Windows.Media.Color;
 using C1.Chart;
 using C1.WPF.Chart;
+using IXVEVAN.Comm;
 using IXVEVAN.Configs;
 using IXVEVAN.Helpers;
 using IXVEVAN.Models.CommModels;
@@ -209,7 +210,7 @@ namespace IXVEVAN.Pages
                         HideCurves.Remove(item.ChannelId);
                 }
                 // Readings of 19999 are kept in DicData but never plotted.
-                if (item.Value == 19999) continue;
+                if (item.Value == InstructionSet.Invalid_Decimal) continue;
                 DicFlexChart[item.ChannelId].Add(item);
                 // In track mode 1 each series keeps its last 100 points: the 101st point drops the
                 // oldest.
@@ -394,7 +395,7 @@ namespace IXVEVAN.Pages
             Dictionary<int, List<ChannelModel>> tempDic = new Dictionary<int, List<ChannelModel>>();
             foreach (var item in DicData)
             {
-                List<ChannelModel> list = item.Value.Where(x => x.Value != 19999).ToList();
+                List<ChannelModel> list = item.Value.Where(x => x.Value != InstructionSet.Invalid_Decimal).ToList();
                 if (list.Count() > 100 && track == 1)
                 {
                     int cnt = list.Count();

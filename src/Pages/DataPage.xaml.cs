@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using IXVEVAN.Comm;
 using IXVEVAN.Configs;
 using IXVEVAN.Helpers;
 using IXVEVAN.Models.CommModels;
@@ -132,7 +133,7 @@ namespace IXVEVAN.Pages
         {
             //由于回复的数据可以根据 ChannelId进行分类 所以只需要判断第一个数据的 ChannelId即可
 
-            if (data.All(x => x.Value >= 19999)) return;
+            if (data.All(x => x.Value >= InstructionSet.Invalid_Decimal)) return;
             // The batch goes to the first block of 24 that contains any of its ids; for example,
             // ids 25..48 go to ChannelData2. Ids above 128 go nowhere.
             if (data.Any(x => x.ChannelId <= 24))
@@ -192,7 +193,7 @@ namespace IXVEVAN.Pages
                 if (data.ChannelId > ChannelCnt) continue;
                 string col = "Ch" + i;
                 string val = "";
-                if (data.Value != 19999)
+                if (data.Value != InstructionSet.Invalid_Decimal)
                     val = data.Value.ToString("F2");
                 // ChannelDataViewModel needs a property named Ch1..Ch24 for each column. A reading
                 // of 19999 is written as an empty string.

@@ -1,5 +1,6 @@
 using C1.Chart;
 using C1.WPF.Chart;
+using IXVEVAN.Comm;
 using IXVEVAN.Configs;
 using IXVEVAN.Enums;
 using IXVEVAN.Helpers;
@@ -295,7 +296,7 @@ namespace IXVEVAN.Pages
                     if (model.ChannelId < 1 || model.ChannelId > 128) continue;
                     // 19999 marks an invalid reading. It is neither plotted nor stored, and
                     // DispHistory hides a channel that contains it.
-                    if (model.Value == 19999) continue;
+                    if (model.Value == InstructionSet.Invalid_Decimal) continue;
                     // All channels of one measurement share one row, found by Number. The first
                     // channel creates the row and later channels fill in their ValueN.
                     DeviceDataViewModel node = DataList.FirstOrDefault(x => x.Number == model.Number);
@@ -424,7 +425,7 @@ namespace IXVEVAN.Pages
         {
             // Clamped to the 0..1200 range of the point window.
             if (xmin < 0) xmin = 0;
-            if (xmax > 1200) xmax = 1200;
+            if (xmax > CurvePointCount) xmax = CurvePointCount;
             FlexChart.AxisX.Min = xmin;
             FlexChart.AxisX.Max = xmax;
         }
@@ -746,7 +747,7 @@ namespace IXVEVAN.Pages
                 //没有带值为19999的，则显示曲线
                 for (int i = 0; i < DataList.Count; i++)
                 {
-                    if (GetValue(j + 1, i) == 19999)
+                    if (GetValue(j + 1, i) == InstructionSet.Invalid_Decimal)
                     {
                         state = false; break;
                     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using IXVEVAN.Comm;
 using IXVEVAN.Configs;
 using IXVEVAN.Enums;
 using IXVEVAN.Helpers;
@@ -168,7 +169,7 @@ namespace IXVEVAN.Pages
             
             // The value 19999 is skipped for each quantity, so a missing parameter leaves a gap
             // instead of a point.
-            if (this.ElecParams.Volt != 19999)
+            if (this.ElecParams.Volt != InstructionSet.Invalid_Decimal)
             {
                 // Number is the 1-based position of the point in its own series, so the series can
                 // have different lengths.
@@ -178,7 +179,7 @@ namespace IXVEVAN.Pages
                     Value = (double)this.ElecParams.Volt
                 });
             }
-            if (this.ElecParams.Current != 19999)
+            if (this.ElecParams.Current != InstructionSet.Invalid_Decimal)
             {
                 this.DicFlexChart[1].Add(new ValueModel
                 {
@@ -186,7 +187,7 @@ namespace IXVEVAN.Pages
                     Value = (double)this.ElecParams.Current
                 });
             }
-            if (this.ElecParams.Power != 19999)
+            if (this.ElecParams.Power != InstructionSet.Invalid_Decimal)
             {
                 this.DicFlexChart[2].Add(new ValueModel
                 {
@@ -194,7 +195,7 @@ namespace IXVEVAN.Pages
                     Value = (double)this.ElecParams.Power
                 });
             }
-            if (this.ElecParams.Frequency != 19999)
+            if (this.ElecParams.Frequency != InstructionSet.Invalid_Decimal)
             {
                 this.DicFlexChart[3].Add(new ValueModel
                 {
@@ -202,7 +203,7 @@ namespace IXVEVAN.Pages
                     Value = (double)this.ElecParams.Frequency
                 });
             }
-            if (this.ElecParams.PowerFactor != 19999)
+            if (this.ElecParams.PowerFactor != InstructionSet.Invalid_Decimal)
             {
                 this.DicFlexChart[4].Add(new ValueModel
                 {
