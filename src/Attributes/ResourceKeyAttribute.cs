@@ -24,7 +24,7 @@ namespace IXVEVAN.Attributes
             {
                 if (string.IsNullOrEmpty(key)) throw new ArgumentNullException();
                 // 测试是否为有效的资源文件key
-                string strTmp = MultiLangGloble.GetString(key);
+                MultiLangGloble.GetString(key);
             }
             catch (Exception error)
             {

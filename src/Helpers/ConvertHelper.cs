@@ -12,8 +12,7 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static int ToInt(this string str)
         {
-            int temp = int.Parse(str);
-            return temp;
+            return int.Parse(str);
         }
 
         /// <summary>

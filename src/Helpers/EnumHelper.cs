@@ -28,8 +28,8 @@ namespace IXVEVAN.Helpers
 
             if (objs == null || objs.Length == 0)    //当资源键属性没有时，返回空字符串
                 return "";
-            ResourceKeyAttribute descriptionAttribute = (ResourceKeyAttribute)objs[0];
-            return descriptionAttribute.ResourceKey;
+            ResourceKeyAttribute resourceKeyAttribute = (ResourceKeyAttribute)objs[0];
+            return resourceKeyAttribute.ResourceKey;
         }
 
         /// <summary>

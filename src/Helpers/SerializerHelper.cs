@@ -72,8 +72,7 @@ namespace IXVEVAN.Helpers
             var filename = Helpers.UtilHelper.GetCurrentDirectory() + guid + ".txt";
             using (FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
             {
-                Type t = obj.GetType();
-                XmlSerializer ser = new XmlSerializer(t);
+                XmlSerializer ser = new XmlSerializer(obj.GetType());
                 ser.Serialize(fs, obj);
             }
 
@@ -98,7 +97,7 @@ namespace IXVEVAN.Helpers
         public static T JsonDeserialize<T>(string filename)
         {
              string jsonText = File.ReadAllText(filename);
-             return (T)JsonConvert.DeserializeObject<T>(jsonText);
+             return JsonConvert.DeserializeObject<T>(jsonText);
         }
 
         /// <summary>

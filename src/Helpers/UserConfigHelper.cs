@@ -77,12 +77,12 @@ namespace IXVEVAN.Helpers
 
         private static void SetConfigInfo(object src, object des)
         {
-            PropertyInfo[] piList1 = src.GetType().GetProperties();
-            PropertyInfo[] piList2 = des.GetType().GetProperties();
-            var list = piList1.Select(x => x.Name).ToList();
-            foreach (PropertyInfo p in piList2)
+            PropertyInfo[] srcProperties = src.GetType().GetProperties();
+            PropertyInfo[] desProperties = des.GetType().GetProperties();
+            var srcNames = srcProperties.Select(x => x.Name).ToList();
+            foreach (PropertyInfo p in desProperties)
             {
-                if (!list.Contains(p.Name))
+                if (!srcNames.Contains(p.Name))
                 {
                     continue;
                 }

@@ -96,8 +96,7 @@ namespace IXVEVAN.Helpers
 
         public static List<string> GetCommList()
         {
-            var arr = SerialPort.GetPortNames();
-            return arr.ToList();
+            return SerialPort.GetPortNames().ToList();
         }
 
         /// <summary>
@@ -144,8 +143,7 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static byte GetBcdByte(string str)
         {
-            var val = Convert.ToByte(str, 16);
-            return val;
+            return Convert.ToByte(str, 16);
         }
 
         /// <summary>
@@ -155,10 +153,8 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static int BcdByteToInt(byte b)
         {
-            var ls = new List<byte>() { b };
-            var s = BitConverter.ToString(ls.ToArray(), 0);
-            var x = Convert.ToInt32(s);
-            return x;
+            var s = BitConverter.ToString(new[] { b }, 0);
+            return Convert.ToInt32(s);
         }
 
         /// <summary>
@@ -196,8 +192,7 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static short StringToInt16(string str)
         {
-            var val = Convert.ToInt16(str, 16);
-            return val;
+            return Convert.ToInt16(str, 16);
         }
 
         /// <summary>
@@ -268,8 +263,7 @@ namespace IXVEVAN.Helpers
         /// </summary>
         public static bool CheckCrc(byte[] bs, byte[] crc)
         {
-            byte[] crc1 = CRC16(bs);
-            return BytesEquals(crc1, crc);
+            return BytesEquals(CRC16(bs), crc);
         }
 
         /// <summary>
@@ -332,8 +326,7 @@ namespace IXVEVAN.Helpers
         {
             int i = Guid.NewGuid().GetHashCode();
             Random random = new Random(i);
-            var rm = random.Next(min, max);
-            return rm;
+            return random.Next(min, max);
         }
 
         /// <summary>
@@ -502,12 +495,12 @@ namespace IXVEVAN.Helpers
                 var sp = d.DateTime - lastDt;
                 // Integer division drops any fraction: an Interval of 5000 ms gives 5 s, and 1500
                 // ms gives 1 s.
-                var ret = cfg.Interval / 1000;
+                var intervalSec = cfg.Interval / 1000;
                 // With a 5 s interval, a sample within ±11 s of the previous printed time is
                 // printed exactly 5 s later. A larger jump resyncs to the sample's own time.
-                if (sp.TotalSeconds < 6 + ret && sp.TotalSeconds > -6 - ret)
+                if (sp.TotalSeconds < 6 + intervalSec && sp.TotalSeconds > -6 - intervalSec)
                 {
-                    lastDt = lastDt.AddSeconds(ret);
+                    lastDt = lastDt.AddSeconds(intervalSec);
                 }
                 else
                 {
@@ -574,7 +567,6 @@ namespace IXVEVAN.Helpers
         {
             Dictionary<int, List<ChannelModel>> ls = new Dictionary<int, List<ChannelModel>>();
             var chid = model.DataList.Select(x => x.ChannelId).Max();
-            var chmin = model.DataList.Select(x => x.ChannelId).Min();
             List<int> chids = new List<int>();
             for (int i = 1; i <= chid; i++)
             {
@@ -589,7 +581,7 @@ namespace IXVEVAN.Helpers
             for (int i = 0; ;)
             {
                 var chId = chids[i];
-                List<ChannelModel> models = new List<ChannelModel>();
+                List<ChannelModel> models;
                 // Only ids added to ls above are in chids, so the lookup finds a list. Renumbering
                 // runs per kept channel until the last index in chids.
                 ls.TryGetValue(chId, out models);
@@ -635,7 +627,7 @@ namespace IXVEVAN.Helpers
             // is null rather than an exception.
             if (lines == null || lines.Count < 3) return null;//如果解析出来数据不对，则返回空
             line = lines[0];
-            var ls = line.Split(new List<string> { "\t" }.ToArray(), StringSplitOptions.RemoveEmptyEntries).ToList();
+            var ls = line.Split(new[] { "\t" }, StringSplitOptions.RemoveEmptyEntries).ToList();
             var s = ls[0];
             // Only the last two characters of the first header field are used. A trailing "-5"
             // becomes "5", and a field shorter than two characters throws.
@@ -691,7 +683,7 @@ namespace IXVEVAN.Helpers
                 {
                     // StringSplitOptions.None keeps empty cells, so channel positions stay aligned
                     // when a reading is blank.
-                    var ss = line.Split(new List<string> { "\t" }.ToArray(), StringSplitOptions.None).ToList();
+                    var ss = line.Split(new[] { "\t" }, StringSplitOptions.None).ToList();
                     var sDateTime = ss[1] + " " + ss[2];
                     // A row whose date or time does not parse throws here and is skipped by the
                     // catch. It consumes no row number.
@@ -735,7 +727,7 @@ namespace IXVEVAN.Helpers
                     }
                     num++;//行数量加1
                 }
-                catch (Exception ex1)
+                catch (Exception)
                 {
                     continue;//排除无效行
                 }
