@@ -165,16 +165,16 @@ namespace IXVEVAN.Pages
             // else in this page.
             foreach (var item in DicFlexChart)
             {
-                int _curveId = item.Key;
+                int curveId = item.Key;
                 SeriesVisibility visibility = SeriesVisibility.Visible;
                 // Only channels 1..8 are drawn at start; the rest show in the legend only until
                 // their first reading arrives.
-                if (_curveId > 8)
+                if (curveId > 8)
                     visibility = SeriesVisibility.Legend;
                 FlexChart.Series.Add(new Series
                 {
-                    SeriesName = _curveId.ToString().PadLeft(3, '0'),
-                    ItemsSource = DicFlexChart[_curveId],
+                    SeriesName = curveId.ToString().PadLeft(3, '0'),
+                    ItemsSource = DicFlexChart[curveId],
                     BindingX = FlexChart.BindingX ?? "Number",
                     Binding = "Value",
                     ChartType = type,
@@ -182,7 +182,7 @@ namespace IXVEVAN.Pages
                     Visibility = visibility,
                     Style = new ChartStyle
                     {
-                        Stroke = new System.Windows.Media.SolidColorBrush(ColorList[_curveId]),
+                        Stroke = new System.Windows.Media.SolidColorBrush(ColorList[curveId]),
                         StrokeThickness = config.CurveThickness
                     }
                 });
@@ -282,7 +282,7 @@ namespace IXVEVAN.Pages
                 {
                     HideCurves.Remove(item.Key);
                 }
-                FlexChart.Series[item.Key - 1].Visibility = visibility; ;
+                FlexChart.Series[item.Key - 1].Visibility = visibility;
             }
         }
 
@@ -399,11 +399,9 @@ namespace IXVEVAN.Pages
                 if (list.Count() > 100 && track == 1)
                 {
                     int cnt = list.Count();
-                    // Copied so the trim never shortens the history in DicData. For example, 250
-                    // points lose the first 150.
-                    List<ChannelModel> tempList = list.Select(x => x).ToList();
-                    tempList.RemoveRange(0, cnt - 100);//原先采集了200 当前为1 除去前100数据
-                    list = tempList;
+                    // list is a new list, so the trim never shortens the history in DicData. For
+                    // example, 250 points lose the first 150.
+                    list.RemoveRange(0, cnt - 100);//原先采集了200 当前为1 除去前100数据
                 }
                 tempDic.Add(item.Key, list);
             }

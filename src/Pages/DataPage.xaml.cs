@@ -105,22 +105,22 @@ namespace IXVEVAN.Pages
         {
             // Non-empty collections are kept, so rows survive a repeated Loaded event.
             if (ChannelData1 == null || !ChannelData1.Any())
-                ChannelData1 = new ObservableCollection<ChannelDataViewModel>(new List<ChannelDataViewModel>());
+                ChannelData1 = new ObservableCollection<ChannelDataViewModel>();
             DataGrid1.ItemsSource = ChannelData1;
             if (ChannelData2 == null || !ChannelData2.Any())
-                ChannelData2 = new ObservableCollection<ChannelDataViewModel>(new List<ChannelDataViewModel>());
+                ChannelData2 = new ObservableCollection<ChannelDataViewModel>();
             DataGrid2.ItemsSource = ChannelData2;
             if (ChannelData3 == null || !ChannelData3.Any())
-                ChannelData3 = new ObservableCollection<ChannelDataViewModel>(new List<ChannelDataViewModel>());
+                ChannelData3 = new ObservableCollection<ChannelDataViewModel>();
             DataGrid3.ItemsSource = ChannelData3;
             if (ChannelData4 == null || !ChannelData4.Any())
-                ChannelData4 = new ObservableCollection<ChannelDataViewModel>(new List<ChannelDataViewModel>());
+                ChannelData4 = new ObservableCollection<ChannelDataViewModel>();
             DataGrid4.ItemsSource = ChannelData4;
             if (ChannelData5 == null || !ChannelData5.Any())
-                ChannelData5 = new ObservableCollection<ChannelDataViewModel>(new List<ChannelDataViewModel>());
+                ChannelData5 = new ObservableCollection<ChannelDataViewModel>();
             DataGrid5.ItemsSource = ChannelData5;
             if (ChannelData6 == null || !ChannelData6.Any())
-                ChannelData6 = new ObservableCollection<ChannelDataViewModel>(new List<ChannelDataViewModel>());
+                ChannelData6 = new ObservableCollection<ChannelDataViewModel>();
             DataGrid6.ItemsSource = ChannelData6;
         }
 

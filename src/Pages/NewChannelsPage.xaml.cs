@@ -137,25 +137,24 @@ namespace IXVEVAN.Pages
             this.GroupList = tmpGroupList;
 
             var margin = new Thickness(0.5);
-            int cntGroup2 = tmpGroupList.Count;
             // The first half of the groups, rounded up, goes in columns 0-1 and the rest in
-            // columns 2-3. With 3 groups this gives cntGroup3 = 2, so groups 1 and 2 are on the
+            // columns 2-3. With 3 groups this gives cntLeftGroup = 2, so groups 1 and 2 are on the
             // left and group 3 is on the right.
-            int cntGroup3 = cntGroup2 / 2 + cntGroup2 % 2;
+            int cntLeftGroup = cntGroup / 2 + cntGroup % 2;
 
             foreach (KeyValuePair<int, List<int>> group in tmpGroupList)
             {
                 int col = 0;
-                if (group.Key <= cntGroup3)
+                if (group.Key <= cntLeftGroup)
                     col = 0;
                 else
                     col = 2;
 
                 int row = 0;
-                if (group.Key <= cntGroup3)
+                if (group.Key <= cntLeftGroup)
                     row = (group.Key - 1) * 9;
                 else
-                    row = (group.Key - cntGroup3 - 1) * 9;
+                    row = (group.Key - cntLeftGroup - 1) * 9;
 
                 // Rows are added one at a time and only when needed. This works because each left
                 // group is laid out before the right group that shares its rows.
@@ -183,7 +182,7 @@ namespace IXVEVAN.Pages
 
                 // A left group with no right-hand partner gets empty bordered cells in columns
                 // 2-3, so the grid lines stay continuous.
-                if (col == 0 && !tmpGroupList.ContainsKey(group.Key + cntGroup3))
+                if (col == 0 && !tmpGroupList.ContainsKey(group.Key + cntLeftGroup))
                 {
                     bd = new Border() { Margin = new Thickness(0), BorderThickness = margin, BorderBrush = new SolidColorBrush(System.Windows.Media.Colors.White) };
                     ChannelsGrid.Children.Add(bd);
@@ -202,10 +201,10 @@ namespace IXVEVAN.Pages
                 foreach (var channel in group.Value)
                 {
                     int r = 0;
-                    if (group.Key <= cntGroup3)
+                    if (group.Key <= cntLeftGroup)
                         r = (group.Key - 1) * 9 + (channel - 1) % 8 + 1;
                     else
-                        r = (group.Key - cntGroup3 - 1) * 9 + (channel - 1) % 8 + 1;
+                        r = (group.Key - cntLeftGroup - 1) * 9 + (channel - 1) % 8 + 1;
 
                     if (ChannelsGrid.RowDefinitions.Count < r + 1)
                         ChannelsGrid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(25, GridUnitType.Pixel) });
@@ -230,7 +229,7 @@ namespace IXVEVAN.Pages
                     Grid.SetColumn(bd, col + 1);
                     Grid.SetRow(bd, r);
 
-                    if (col == 0 && channel + cntGroup3 * 8 > cntChannels)
+                    if (col == 0 && channel + cntLeftGroup * 8 > cntChannels)
                     {
                         bd = new Border() { Margin = new Thickness(0), BorderThickness = margin, BorderBrush = new SolidColorBrush(System.Windows.Media.Colors.White) };
                         ChannelsGrid.Children.Add(bd);
@@ -274,8 +273,8 @@ namespace IXVEVAN.Pages
                 {
                     this.IsOneChecked = true;
                     // 按单个
-                    int tagGrp = Convert.ToInt32(tag);
-                    this.CheckOne(tagGrp, false);
+                    int tagChannel = Convert.ToInt32(tag);
+                    this.CheckOne(tagChannel, false);
                 }
             }
             catch (Exception ex)
@@ -315,8 +314,8 @@ namespace IXVEVAN.Pages
                 else
                 {
                     // 按单个
-                    int tagGrp = Convert.ToInt32(tag);
-                    this.CheckOne(tagGrp, true);
+                    int tagChannel = Convert.ToInt32(tag);
+                    this.CheckOne(tagChannel, true);
                 }
             }
             catch (Exception ex)
@@ -408,8 +407,8 @@ namespace IXVEVAN.Pages
                 else
                 {
                     // 通道
-                    int tagGrp = Convert.ToInt32(tag);
-                    if (tagGrp >= startChannel && tagGrp <= endChannel)
+                    int tagChannel = Convert.ToInt32(tag);
+                    if (tagChannel >= startChannel && tagChannel <= endChannel)
                         Chk.IsChecked = isChecked;
                 }
             }
@@ -456,12 +455,12 @@ namespace IXVEVAN.Pages
                     if (!isChecked)
                         continue;
                     // 通道
-                    int tagGrp = Convert.ToInt32(tag);
+                    int tagChannel = Convert.ToInt32(tag);
 
                     bool chkChecked = Chk.IsChecked.GetValueOrDefault();
                     // Only ticked boxes inside this channel's group are counted. When the count
                     // equals the group's size, the group box is ticked.
-                    if (tagGrp >= startChannel && tagGrp <= endChannel && chkChecked == isChecked)
+                    if (tagChannel >= startChannel && tagChannel <= endChannel && chkChecked == isChecked)
                         cnt++;
                 }
             }
@@ -506,8 +505,7 @@ namespace IXVEVAN.Pages
                 // Cancelling the dialog changes nothing, so neither a save nor an event happens.
                 if (result != System.Windows.Forms.DialogResult.OK) return;
                 var sysCr = cd.Color;
-                var sbr = new System.Drawing.SolidBrush(sysCr);
-                var mediaCr = System.Windows.Media.Color.FromArgb(sbr.Color.A, sbr.Color.R, sbr.Color.G, sbr.Color.B);
+                var mediaCr = System.Windows.Media.Color.FromArgb(sysCr.A, sysCr.R, sysCr.G, sysCr.B);
                 var brush = new SolidColorBrush(mediaCr);
                 lbl.Foreground = brush;
                 // The label, the stored list, the saved colours and listeners all receive the same

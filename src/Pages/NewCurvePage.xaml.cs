@@ -48,7 +48,7 @@ namespace IXVEVAN.Pages
                         //记录当前正在采集的通道。
                         foreach (ChannelModel channel in _data.DataList)
                         {
-                            if (!ResponseChannels.Contains((int)channel.ChannelId)) ResponseChannels.Add((int)channel.ChannelId);
+                            if (!ResponseChannels.Contains(channel.ChannelId)) ResponseChannels.Add(channel.ChannelId);
                         }
                     }
                     catch (Exception ex)
@@ -257,16 +257,15 @@ namespace IXVEVAN.Pages
             // SetCurveVisible or DispHistory.
             SeriesVisibility visibility = SeriesVisibility.Hidden;
             int nums = 8;
-            for (int i = 1; i < 65; i++)
+            for (int channelId = 1; channelId < 65; channelId++)
             {
-                int channelId = i;
                 if (channelId > nums) visibility = SeriesVisibility.Hidden;
                 // The series for channel N sits at index N - 1 and binds to property "ValueN".
                 // Other methods rely on this order.
                 Series series = new Series
                 {
                     SeriesName = channelId.ToString().PadLeft(3, '0'),
-                    Binding = "Value" + i.ToString(),
+                    Binding = "Value" + channelId.ToString(),
                     ChartType = chartType,
                     SymbolMarker = SymbolMarker.None,
                     Visibility = visibility,
@@ -446,13 +445,13 @@ namespace IXVEVAN.Pages
         }
 
         //带参数的时间轴
-        public void SetAxisXGrid1(int xl)
+        public void SetAxisXGrid(int majorUnit)
         {
             CurveConfig curveConfig = UserConfigHelper<UserConfig>.Instance.Curve;
             if (curveConfig.XlineGrid > 0)
             {
                 FlexChart.AxisX.MajorGrid = true;
-                FlexChart.AxisX.MajorUnit = xl;
+                FlexChart.AxisX.MajorUnit = majorUnit;
             }
             else
             {
@@ -524,8 +523,6 @@ namespace IXVEVAN.Pages
         public decimal GetValue(int channelId, int j)
         {
             decimal value = default(decimal);
-            // This node is never read.
-            DeviceDataViewModel node = new DeviceDataViewModel();
             switch (channelId)
             {
                 case 1:
@@ -743,27 +740,27 @@ namespace IXVEVAN.Pages
             // visibility.
             for (int j = 0; j < UserConfigHelper<UserConfig>.Instance.Device.ChannelCount; j++)
             {
-                bool state = true; //设传感器是好的
+                bool isValid = true; //设传感器是好的
                 //没有带值为19999的，则显示曲线
                 for (int i = 0; i < DataList.Count; i++)
                 {
                     if (GetValue(j + 1, i) == InstructionSet.Invalid_Decimal)
                     {
-                        state = false; break;
+                        isValid = false; break;
                     }
                 }
                 //增加全部值为0时禁止出现相应的通道，否则当历史数据仅取1或2个测点名则，
                 //而该仪器有16个通道时，显示16个通道显得很拥挤模糊不利于查看。
-                bool state1 = false; //设传感器是好的 && 有值，则显示曲线
+                bool hasValue = false; //设传感器是好的 && 有值，则显示曲线
                 for (int i = 0; i < DataList.Count; i++)
                 {
                     if (GetValue(j + 1, i) != 0)
                     {
-                        state1 = true; break;
+                        hasValue = true; break;
                     }
                 }
 
-                if (UserConfigHelper<UserConfig>.Instance.Channel.Channels[j].IsSelected && state && state1)
+                if (UserConfigHelper<UserConfig>.Instance.Channel.Channels[j].IsSelected && isValid && hasValue)
                 {
                     FlexChart.Series[j].Visibility = SeriesVisibility.Visible;
                 }

@@ -12,7 +12,6 @@ using IXVEVAN.Models;
 using IXVEVAN.Models.CommModels;
 using IXVEVAN.Models.ViewModels;
 using IXVEVAN.MultiLang;
-using log4net.Config;
 
 namespace IXVEVAN.Pages
 {
@@ -209,7 +208,7 @@ namespace IXVEVAN.Pages
                     TimeSpan ts = model.DateTime - this.DateTimeOld;
                     // The measure interval is in milliseconds. For example, an Interval of 5000
                     // gives midSec = 5.
-                    int midSec = (int)(measureConf.Interval / 1000);
+                    int midSec = measureConf.Interval / 1000;
                     // With midSec = 5 the window is strictly between -11 and 11 seconds. A reading
                     // that close to the last stamp advances the stamp by exactly one interval, so
                     // clock jitter does not show in the table. Otherwise the device time is taken
@@ -237,19 +236,19 @@ namespace IXVEVAN.Pages
                     // New rows go in at index 0, so the newest row shows at the top of the grid.
                     this.ChannelData.Insert(0, currentChannelPointData);
                 }
-                var Value = model.Value.ToString();
+                var value = model.Value.ToString();
                 // This 1999.9 check can never be true, because invalid readings were already
                 // skipped at the top of the loop.
-                if (Convert.ToDouble(Value) != 1999.9 && Convert.ToDouble(Value) > Convert.ToDouble(this.MaxData))
-                    this.MaxData = Value;
-                if (Convert.ToDouble(Value) < Convert.ToDouble(this.MinData))
-                    this.MinData = Value;
-                if (Convert.ToDouble(Value) != Convert.ToDouble(1999.9))
+                if (Convert.ToDouble(value) != 1999.9 && Convert.ToDouble(value) > Convert.ToDouble(this.MaxData))
+                    this.MaxData = value;
+                if (Convert.ToDouble(value) < Convert.ToDouble(this.MinData))
+                    this.MinData = value;
+                if (Convert.ToDouble(value) != 1999.9)
                 {
                     // This is an incremental mean: avg' = avg·n/(n+1) + v/(n+1). For example, avg
                     // 10 with n = 1 and v = 20 gives 10·0.5 + 20·0.5 = 15.
                     this.AverageData = (Convert.ToDouble(this.AverageData) * (this.AverageSum / (this.AverageSum + 1)) + 
-                                        Convert.ToDouble(Value) / (this.AverageSum + 1)).ToString();
+                                        Convert.ToDouble(value) / (this.AverageSum + 1)).ToString();
                     this.AverageSum++;
                 }
                                 
@@ -709,7 +708,7 @@ namespace IXVEVAN.Pages
             this.ChannelData = new ObservableCollection<NewChannelsDataViewModel>(list.Select(x => x.ToStringData(channelCnt)).ToList());
             for (int cId = 0; cId < channelCnt; cId++)
             {
-                bool bFlag = false;
+                bool hasData = false;
                 for (int num = 0; num < this.ChannelData.Count(); num++)
                 {
                     var v = GetValue(cId + 1, num);
@@ -717,12 +716,12 @@ namespace IXVEVAN.Pages
                     // row of each channel enters the statistics.
                     if (v != "0.00" && !string.IsNullOrEmpty(v))
                     {
-                        bFlag = true;
+                        hasData = true;
                         if (Convert.ToDouble(v) != 1999.9 && Convert.ToDouble(v) > Convert.ToDouble(this.MaxData))
                             this.MaxData = v;
                         if (Convert.ToDouble(v) < Convert.ToDouble(this.MinData))
                             this.MinData = v;
-                        if (Convert.ToDouble(v) != Convert.ToDouble(1999.9))
+                        if (Convert.ToDouble(v) != 1999.9)
                         {
                             this.AverageData = (Convert.ToDouble(this.AverageData) * (this.AverageSum / (this.AverageSum + 1)) +
                                                 Convert.ToDouble(v) / (this.AverageSum + 1)).ToString();
@@ -733,7 +732,7 @@ namespace IXVEVAN.Pages
                 }
                 // A channel whose rows are all "0.00" is blanked in every row, so channels that
                 // are not in use show empty cells instead of zeros.
-                if (!bFlag)
+                if (!hasData)
                 {
                     for (int num = 0; num < this.ChannelData.Count(); num++)
                     {

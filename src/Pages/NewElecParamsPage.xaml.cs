@@ -13,7 +13,6 @@ using IXVEVAN.MultiLang;
 using System.Windows.Media;
 using C1.Chart;
 using C1.WPF.Chart;
-using log4net.Config;
 using Axis = C1.WPF.Chart.Axis;
 using ChartType = C1.Chart.ChartType;
 using Series = C1.WPF.Chart.Series;
@@ -72,11 +71,11 @@ namespace IXVEVAN.Pages
         private void Init()
         {
             this.DicFlexChart = new Dictionary<int, ObservableCollection<ValueModel>>();
-            this.DicFlexChart.Add(0, new ObservableCollection<ValueModel>(new List<ValueModel>()));
-            this.DicFlexChart.Add(1, new ObservableCollection<ValueModel>(new List<ValueModel>()));
-            this.DicFlexChart.Add(2, new ObservableCollection<ValueModel>(new List<ValueModel>()));
-            this.DicFlexChart.Add(3, new ObservableCollection<ValueModel>(new List<ValueModel>()));
-            this.DicFlexChart.Add(4, new ObservableCollection<ValueModel>(new List<ValueModel>()));
+            this.DicFlexChart.Add(0, new ObservableCollection<ValueModel>());
+            this.DicFlexChart.Add(1, new ObservableCollection<ValueModel>());
+            this.DicFlexChart.Add(2, new ObservableCollection<ValueModel>());
+            this.DicFlexChart.Add(3, new ObservableCollection<ValueModel>());
+            this.DicFlexChart.Add(4, new ObservableCollection<ValueModel>());
 
             this.InitCurvesColor();
 
