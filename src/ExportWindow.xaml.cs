@@ -50,7 +50,7 @@ namespace IXVEVAN
         public List<DeviceDataViewModel> AllDataList { get; set; }
 
         private readonly int CurvePointCount = 100;
-        private int CurvePCount = 100;
+        private int ShownPointCount = 100;
 
         private bool zooming = false;
         private Point ptStart = new Point();
@@ -269,19 +269,19 @@ namespace IXVEVAN
             }
 
             //Y轴最小值
-            var yLines1 = EnumHelper.GetEnums(typeof(YlineGridTypes));
-            this.BindComboBox(this.YlineGridMin, yLines1);
+            var yLinesMin = EnumHelper.GetEnums(typeof(YlineGridTypes));
+            this.BindComboBox(this.YlineGridMin, yLinesMin);
 
             //Y轴最大值
-            var yLines2 = EnumHelper.GetEnums(typeof(YlineGridTypes));
+            var yLinesMax = EnumHelper.GetEnums(typeof(YlineGridTypes));
             // The first entry is dropped from the maximum list only. The minimum list keeps every
             // entry.
-            yLines2.RemoveAt(0);
-            this.BindComboBox(this.YlineGridMax, yLines2);
+            yLinesMax.RemoveAt(0);
+            this.BindComboBox(this.YlineGridMax, yLinesMax);
 
             InitCheckBox(DicChannelsData.Keys.Max());
-            CurvePCount = CurvePointCount;
-            InitCharts(CurvePCount);
+            ShownPointCount = CurvePointCount;
+            InitCharts(ShownPointCount);
 
             SaveButton.IsEnabled = true;
             PrintButton.IsEnabled = true;
@@ -302,7 +302,7 @@ namespace IXVEVAN
         }
 
         //初始化图形
-        private void InitCharts(int CurvePointC)
+        private void InitCharts(int pointCount)
         {
             #region X轴
 
@@ -328,7 +328,7 @@ namespace IXVEVAN
             if (interval <= 0) interval = 10;
             // The Y grid step is a tenth of the range, truncated to an integer. For 3 to 48 the
             // step is 4. A range under 10 gives 0.
-            int Zy = (int)((maxValue - minValue) / 10);
+            int majorUnitY = (int)((maxValue - minValue) / 10);
 
             var dash = new List<double>();
             dash.Add(30);
@@ -338,12 +338,12 @@ namespace IXVEVAN
 
             List<DeviceDataViewModel> items = this.AllDataList;
 
-            // In tracking mode only the first CurvePointC records are shown, and the X axis ends
+            // In tracking mode only the first pointCount records are shown, and the X axis ends
             // at that count instead of at the data maximum.
             if (curveConfig.CurveTrack == 1)
             {
-                items = this.AllDataList.Take(CurvePointC).ToList();
-                maxNumber = CurvePointC;
+                items = this.AllDataList.Take(pointCount).ToList();
+                maxNumber = pointCount;
             }
 
             DataList = new ObservableCollection<DeviceDataViewModel>(items);
@@ -366,7 +366,7 @@ namespace IXVEVAN
             {
                 Min = minValue,
                 Max = maxValue,
-                MajorUnit = Zy,
+                MajorUnit = majorUnitY,
                 MajorGrid = true,
                 MajorGridStyle = new ChartStyle()
                 {
@@ -457,7 +457,6 @@ namespace IXVEVAN
             // Groups are split into a left column pair (0/1) and a right column pair (2/3). With 5
             // groups, halfRow is 3: groups 1 to 3 go left and groups 4 and 5 go right.
             var halfRow = row / 2 + row % 2;
-            var channels = new List<int>(DicChannelsData.Keys);
             foreach (var kv in dicGroup)
             {
                 var col = 0;
@@ -492,7 +491,7 @@ namespace IXVEVAN
                     if (kv.Key <= halfRow) rr = (kv.Key - 1) * 9 + (cId - 1) % 8 + 1; else rr = (kv.Key - halfRow - 1) * 9 + (cId - 1) % 8 + 1;
                     if (ChannelsGrid.RowDefinitions.Count < rr + 1) ChannelsGrid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(25, GridUnitType.Pixel) });
 
-                    var lableChannel = new Label()
+                    var labelChannel = new Label()
                     {
                         Content = cId.ToString().PadLeft(3, '0'),
                         Tag = cId,
@@ -510,9 +509,9 @@ namespace IXVEVAN
                     CheckBoxList.Add(checkBox);
                     checkBox.Checked += Chk_Checked;
                     checkBox.Unchecked += Chk_Unchecked;
-                    ChannelsGrid.Children.Add(lableChannel);
-                    Grid.SetColumn(lableChannel, col + 0);
-                    Grid.SetRow(lableChannel, rr);
+                    ChannelsGrid.Children.Add(labelChannel);
+                    Grid.SetColumn(labelChannel, col + 0);
+                    Grid.SetRow(labelChannel, rr);
                     ChannelsGrid.Children.Add(checkBox);
                     Grid.SetColumn(checkBox, col + 1);
                     Grid.SetRow(checkBox, rr);
@@ -603,13 +602,13 @@ namespace IXVEVAN
             {
                 string cstr = checkBox.Tag.ToString().ToUpper();
                 if (cstr.StartsWith("G")) continue;
-                int x = Convert.ToInt32(cstr);
-                if (x >= minChannelId && x <= maxChannelId)
+                int tagChannel = Convert.ToInt32(cstr);
+                if (tagChannel >= minChannelId && tagChannel <= maxChannelId)
                 {
                     checkBox.IsChecked = isChecked;
                     // Series are added in the order of the channel keys, so the series index is
                     // the channel's position among the keys. A channel without data has no series.
-                    var index = channels.IndexOf(x);
+                    var index = channels.IndexOf(tagChannel);
                     if (index >= 0) FlexChart.Series[index].Visibility = sv;
                 }
             }
@@ -643,9 +642,9 @@ namespace IXVEVAN
                 {
                     continue;
                 }
-                int x = Convert.ToInt32(cstr);
-                bool ctf = chk.IsChecked.GetValueOrDefault();
-                if (x >= minChannelId && x <= maxChannelId && ctf == isChecked) total++;
+                int tagChannel = Convert.ToInt32(cstr);
+                bool chkChecked = chk.IsChecked.GetValueOrDefault();
+                if (tagChannel >= minChannelId && tagChannel <= maxChannelId && chkChecked == isChecked) total++;
             }
             // The group box is ticked only when every channel of the group is now checked. On
             // uncheck the counting loop is skipped and total stays 0, so the group box is cleared
@@ -682,11 +681,9 @@ namespace IXVEVAN
 
             CurrentDataModel dm = UtilHelper.LoadData(ofd.FileName);
 
-            var dllChannelsData = UtilHelper.GetDicChannelDataSm(dm);
-
             // DicChannelsData and AllDataList must both be set before Init, because Init and
             // InitCharts read both of them.
-            DicChannelsData = dllChannelsData;
+            DicChannelsData = UtilHelper.GetDicChannelDataSm(dm);
             AllDataList = UtilHelper.GetDataList(dm.DataList);
 
             //重新初始化
@@ -854,7 +851,7 @@ namespace IXVEVAN
         {
             try
             {
-                int N = 5;
+                int count = 5;
                 int number = 0;
 
                 if (e.Delta > 0)
@@ -867,13 +864,13 @@ namespace IXVEVAN
                     // prepend.
                     if (number < 0) number = 0;
 
-                    int N0 = number - N;
-                    if (N0 < 0) N0 = 0;
+                    int index = number - count;
+                    if (index < 0) index = 0;
 
                     // Scrolling up shows earlier data. Up to 5 records before the first visible
                     // Number, up to and including Number first-1, are prepended. The call assumes
                     // AllDataList index i holds Number i+1.
-                    var items = AllDataList.GetRange(N0, N);
+                    var items = AllDataList.GetRange(index, count);
                     items = items.Where(x => x.Number <= number).ToList();
                     if (!items.Any()) return;
 
@@ -895,7 +892,7 @@ namespace IXVEVAN
 
                     // Scrolling down appends up to 5 records after the last visible Number and
                     // drops as many from the front, so the window size stays the same.
-                    var items = AllDataList.Skip(number - 1).Take(N).ToList();
+                    var items = AllDataList.Skip(number - 1).Take(count).ToList();
                     var vms = DataList.ToList();
                     vms.AddRange(items);
                     vms.RemoveRange(0, items.Count);
@@ -936,8 +933,7 @@ namespace IXVEVAN
             // drag out zoom rectangle
             if (zooming)
             {
-                var pt = e.GetPosition(FlexChart);
-                Point ptLast = pt;
+                Point ptLast = e.GetPosition(FlexChart);
                 ptLast.X += 120;
                 DrawReversibleRectangle(ptStart, ptLast);
             }
@@ -996,8 +992,8 @@ namespace IXVEVAN
 
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
-            CurvePCount = CurvePointCount;
-            InitCharts(CurvePCount);
+            ShownPointCount = CurvePointCount;
+            InitCharts(ShownPointCount);
 
             FlexChart.BeginUpdate();
             FlexChart.AxisX.MajorGrid = true;
@@ -1016,8 +1012,8 @@ namespace IXVEVAN
         private void Reduce_Click(object sender, RoutedEventArgs e)
         {
             // The shown point count doubles (100, 200, 400…) and the chart is rebuilt.
-            CurvePCount = CurvePCount * 2;
-            InitCharts(CurvePCount);
+            ShownPointCount = ShownPointCount * 2;
+            InitCharts(ShownPointCount);
         }
 
         private void Image_ContextMenuOpening(object sender, ContextMenuEventArgs e)
@@ -1029,8 +1025,8 @@ namespace IXVEVAN
         {
             // The point count halves with integer division: 100, 50, 25, 12, 6, 3, 1, and stays
             // at 1.
-            if (CurvePCount > 1) CurvePCount = CurvePCount / 2;
-            InitCharts(CurvePCount);
+            if (ShownPointCount > 1) ShownPointCount = ShownPointCount / 2;
+            InitCharts(ShownPointCount);
         }
 
         private void UpZoom_Click(object sender, RoutedEventArgs e)
